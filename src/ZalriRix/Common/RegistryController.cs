@@ -1,0 +1,51 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace ZalriRix.Common
+{
+	public class RegistryController
+	{
+		protected static string applicationRegPath = "Software\\Zalririx";
+
+		#region Utility Functions
+		private static string getKeyValue( string regKey )
+		{
+			try
+			{
+				RegistryKey rk = Registry.CurrentUser;
+				rk= rk.OpenSubKey( applicationRegPath, true );
+				return rk.GetValue(regKey, String.Empty).ToString();
+			}
+			catch { return String.Empty; }
+		}
+
+		private static void setKeyValue( string regKey, string regValue )
+		{
+			try
+			{
+				RegistryKey rk = Registry.CurrentUser;
+				rk.CreateSubKey( applicationRegPath );
+				rk = rk.OpenSubKey( applicationRegPath, true );
+				rk.SetValue( regKey, regValue );
+				rk.Close();
+			}
+			catch{}
+		}
+		#endregion
+
+		#region Properties
+		public static string ZalririxPath
+		{
+			get{ return getKeyValue("ZalririxPath"); }
+			set{ setKeyValue("ZalririxPath", value); }
+		}
+		public static string DisplayStatus
+		{
+			get{ return getKeyValue("DisplayStatus"); }
+			set{ setKeyValue("DisplayStatus", value); }
+		}
+		#endregion
+
+	}
+}
