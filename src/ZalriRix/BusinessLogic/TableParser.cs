@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using ZalriRix.Common;
+using ZalriRix.DBController;
 using System.Data.OleDb;
 using System.Data;
 using System.Text;
@@ -30,11 +31,11 @@ namespace ZalriRix.BusinessLogic
 
 
             //strip all isolated spaces;
-            untagged = untagged.Trim(' ', '£', '\t', '\n', Environment.NewLine.ToCharArray()[0]);
+            untagged = untagged.Trim(' ', '£', '\t', '\n', '\r');
 
             //get out next line attachments <server response
-            if (untagged.IndexOf(Environment.NewLine.ToCharArray()[1]) > 0)
-                untagged = untagged.Substring(0, untagged.IndexOf(Environment.NewLine.ToCharArray()[1]));
+            if (untagged.IndexOf('\n') > 0)
+                untagged = untagged.Substring(0, untagged.IndexOf('\n'));
 
             return untagged;
         }

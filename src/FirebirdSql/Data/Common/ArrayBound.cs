@@ -1,0 +1,6 @@
+namespace FirebirdSql.Data.Common
+{
+	internal struct ArrayBound
+	{
+	}
+}

@@ -1,0 +1,196 @@
+using System;
+using System.Diagnostics;
+using System.Net.NetworkInformation;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows.Forms;
+
+namespace ZalriRix.Common
+{
+	/// <summary>
+	/// The Windows API calls the application makes, done with calls that also work under Mono:
+	/// windows of this process get their messages through their WindowTarget, and the windows of
+	/// another process are found and reached through the X server the forms are shown on.
+	/// </summary>
+	public class Win32
+	{
+		public const int WM_USER = 0x0400;
+		public const int WM_QUERYENDSESSION = 0x0011;
+
+		/// <summary>
+		/// Returns the handle of the top-level window with the given class and title, 0 if none.
+		/// </summary>
+		public static int FindWindow(string lpClassName, string lpWindowName)
+		{
+			foreach (Form form in Application.OpenForms)
+				if (form.Text == lpWindowName && ClassOf(form.Handle) == lpClassName)
+					return (int)form.Handle;
+			IntPtr display = OpenDisplay();
+			if (display == IntPtr.Zero)
+				return 0;
+			try
+			{
+				IntPtr root, parent, children;
+				int count;
+				if (XQueryTree(display, XDefaultRootWindow(display), out root, out parent, out children, out count) == 0)
+					return 0;
+				for (int i = 0; i < count; i++)
+				{
+					IntPtr window = Marshal.ReadIntPtr(children, i * IntPtr.Size);
+					IntPtr name;
+					if (XFetchName(display, window, out name) == 0)
+						continue;
+					bool found = Marshal.PtrToStringAnsi(name) == lpWindowName;
+					XFree(name);
+					if (found && ClassOf(display, window) == lpClassName)
+					{
+						// the form's own handle is the client window inside the frame found here
+						IntPtr client = window, clientChildren;
+						int clientCount;
+						if (XQueryTree(display, window, out root, out parent, out clientChildren, out clientCount) != 0 && clientCount > 0)
+							client = Marshal.ReadIntPtr(clientChildren, 0);
+						return (int)client;
+					}
+				}
+				return 0;
+			}
+			finally
+			{
+				XCloseDisplay(display);
+			}
+		}
+
+		/// <summary>
+		/// Delivers the message to the window's WndProc and returns its result. A window of another
+		/// process gets the message posted through the X server.
+		/// </summary>
+		public static int SendMessage(int hWnd, uint Msg, int wParam, int lParam)
+		{
+			Control control = Control.FromHandle(new IntPtr(hWnd));
+			if (control != null)
+			{
+				Message message = Message.Create(control.Handle, (int)Msg, new IntPtr(wParam), new IntPtr(lParam));
+				control.WindowTarget.OnMessage(ref message);
+				return (int)message.Result;
+			}
+			IntPtr display = OpenDisplay();
+			if (display == IntPtr.Zero)
+				return 0;
+			XClientMessageEvent post = new XClientMessageEvent();
+			post.type = 33; // ClientMessage
+			post.display = display;
+			post.window = new IntPtr(hWnd);
+			post.message_type = XInternAtom(display, "_SWF_PostMessageAtom", false);
+			post.format = 32;
+			post.hwnd = new IntPtr(hWnd);
+			post.msg = new IntPtr(Msg);
+			post.wParam = new IntPtr(wParam);
+			post.lParam = new IntPtr(lParam);
+			XSendEvent(display, post.window, false, IntPtr.Zero, ref post);
+			XCloseDisplay(display);
+			return 0;
+		}
+
+		public static int GetClassName(IntPtr hWnd, StringBuilder lpClassName, int nMaxCount)
+		{
+			string className = ClassOf(hWnd);
+			lpClassName.Length = 0;
+			lpClassName.Append(className.Length < nMaxCount ? className : className.Substring(0, nMaxCount - 1));
+			return lpClassName.Length;
+		}
+
+		/// <summary>
+		/// Opens a file or a web address with the program the desktop associates with it; returns
+		/// a value above 32 on success, as the Windows call does.
+		/// </summary>
+		public static int ShellExecute(int hwnd, string lpOperation, string lpFile, string lpParameters, string lpDirectory, int nShowCmd)
+		{
+			try
+			{
+				ProcessStartInfo startInfo = new ProcessStartInfo(lpFile, lpParameters);
+				startInfo.UseShellExecute = true;
+				if (lpDirectory != null && lpDirectory.Length > 0)
+					startInfo.WorkingDirectory = lpDirectory;
+				Process.Start(startInfo);
+				return 33;
+			}
+			catch (Exception)
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// True when a network interface other than the loopback is up.
+		/// </summary>
+		public static bool InternetConnectionExists()
+		{
+			return NetworkInterface.GetIsNetworkAvailable();
+		}
+
+		#region X server calls
+		private static string ClassOf(IntPtr hWnd)
+		{
+			IntPtr display = OpenDisplay();
+			if (display == IntPtr.Zero)
+				return string.Empty;
+			string className = ClassOf(display, hWnd);
+			XCloseDisplay(display);
+			return className;
+		}
+
+		private static string ClassOf(IntPtr display, IntPtr window)
+		{
+			XClassHint hint;
+			if (XGetClassHint(display, window, out hint) == 0)
+				return string.Empty;
+			string className = Marshal.PtrToStringAnsi(hint.res_class);
+			XFree(hint.res_name);
+			XFree(hint.res_class);
+			return className;
+		}
+
+		private static IntPtr OpenDisplay()
+		{
+			try
+			{
+				return XOpenDisplay(IntPtr.Zero);
+			}
+			catch (DllNotFoundException)
+			{
+				return IntPtr.Zero;
+			}
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		private struct XClassHint
+		{
+			public IntPtr res_name;
+			public IntPtr res_class;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		private struct XClientMessageEvent
+		{
+			public int type;
+			public IntPtr serial;
+			public bool send_event;
+			public IntPtr display;
+			public IntPtr window;
+			public IntPtr message_type;
+			public int format;
+			public IntPtr hwnd, msg, wParam, lParam, unused;
+		}
+
+		[DllImport("libX11.so.6")] private static extern IntPtr XOpenDisplay(IntPtr displayName);
+		[DllImport("libX11.so.6")] private static extern int XCloseDisplay(IntPtr display);
+		[DllImport("libX11.so.6")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+		[DllImport("libX11.so.6")] private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+		[DllImport("libX11.so.6")] private static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+		[DllImport("libX11.so.6")] private static extern int XGetClassHint(IntPtr display, IntPtr window, out XClassHint hint);
+		[DllImport("libX11.so.6")] private static extern int XFree(IntPtr data);
+		[DllImport("libX11.so.6")] private static extern IntPtr XInternAtom(IntPtr display, string atomName, bool onlyIfExists);
+		[DllImport("libX11.so.6")] private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr eventMask, ref XClientMessageEvent sendEvent);
+		#endregion
+	}
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using ZalriRix.BusinessLogic;
+using ZalriRix.Common;
+using ZalriRix.DataAccessLayer;
+using ZalriRix.DBController;
+using ZalriRix.UI.UICClass;
+
+namespace ZalriRix.Tests
+{
+	/// <summary>
+	/// Data retrieval (J15) as the Data Retriever forces it, against the web stand-in in
+	/// stubs/webstub playing the networks and the rate page from its example data.
+	/// </summary>
+	[Collection("Database")]
+	public class RetrievalTests : IDisposable
+	{
+		private readonly Process stub;
+
+		static RetrievalTests()
+		{
+			// an error in the director's completion tick fails the test instead of opening a dialog
+			Application.ThreadException += (sender, e) => { throw e.Exception; };
+		}
+
+		public RetrievalTests()
+		{
+			foreach (string table in new string[] { "NETWORKCOMMISION", "REGISTEREDNETWORK", "CURRENCYTABLE", "SETTINGS" })
+				DatabasePool.dataPool.execSQL("DELETE FROM " + table);
+			Settings.defaultCurrency = "EUR";
+			Settings.RevenueNotificationState = RevenueNotificationState.OFF;
+			UIController.UserMessageBoard = new StatusBarPanel();
+			UIController.ActivityStatusPanel = new StatusBarPanel();
+
+			string root = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "stubs/webstub/webstub.py")))
+			{
+				Assert.True(root.Length > 1, "stubs/webstub is not in a folder above the tests");
+				root = Path.GetDirectoryName(root.TrimEnd('/'));
+			}
+			ProcessStartInfo start = new ProcessStartInfo("python3", "stubs/webstub/webstub.py 0 stubs/webstub/example");
+			start.WorkingDirectory = root;
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
+			stub = Process.Start(start);
+			stub.ErrorDataReceived += (sender, e) => { };
+			stub.BeginErrorReadLine();
+			string line = stub.StandardOutput.ReadLine(); // "webstub listening on 127.0.0.1:PORT"
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + line.Substring(line.LastIndexOf(':') + 1));
+		}
+
+		public void Dispose()
+		{
+			stub.Kill();
+			stub.WaitForExit();
+		}
+
+		private static int addAccount(string netId, string user, string password, string currency, string site)
+		{
+			Assert.True(new Network().addToRegisteredNetworkList(netId, netId, user, password, currency, site));
+			return Convert.ToInt32(DatabasePool.dataPool.selectSQL("SELECT MAX(RNCODE) AS RNCODE FROM REGISTEREDNETWORK").Tables[0].Rows[0]["RNCODE"]);
+		}
+
+		private static void retrieve(DateTime day)
+		{
+			BusinessDirector director = GlobalBusinessDirector.CurrentInstance;
+			director.FetchNetworkData(new DateTime[] { day }, true);
+			// the director stays busy until its completion tick on this thread has run
+			DateTime limit = DateTime.Now.AddSeconds(90);
+			while (!director.Ready(true))
+			{
+				Assert.True(DateTime.Now < limit, "the retrieval did not finish");
+				Application.DoEvents();
+				Thread.Sleep(50);
+			}
+		}
+
+		private static DataTable stored(int rnCode, DateTime day)
+		{
+			return DatabasePool.dataPool.selectSQL("SELECT MERCHANT, CLICK, COMMISION, FINALCOMMISION FROM NETWORKCOMMISION WHERE RNCODE=" + rnCode + " AND CMDATE=" + CommonResource.dateToFBSQL(day) + " ORDER BY MERCHANT").Tables[0];
+		}
+
+		private static double finalTotal(DataTable rows)
+		{
+			double total = 0;
+			foreach (DataRow row in rows.Rows)
+				total += Convert.ToDouble(row["FINALCOMMISION"]);
+			return total;
+		}
+
+		[Fact]
+		public void TwoNetworksAreStoredInTheReportingCurrency()
+		{
+			int aw = addAccount("AW", "aw_user", "aw_pass", "GBP", "");
+			int cj = addAccount("CJ", "cj_user", "cj_pass", "USD", "");
+
+			retrieve(DateTime.Today);
+
+			// AW: five merchants over three pages of report 1, and report 2 adding to Acme Books and one more
+			DataTable awRows = stored(aw, DateTime.Today);
+			Assert.Equal(6, awRows.Rows.Count);
+			Assert.Equal("Acme Books", awRows.Rows[0]["MERCHANT"]);
+			Assert.Equal(125, Convert.ToInt32(awRows.Rows[0]["CLICK"]));
+			Assert.Equal(18.0, Convert.ToDouble(awRows.Rows[0]["COMMISION"]), 4);
+			Assert.Equal(146.25 * 1.15, finalTotal(awRows), 3);
+
+			DataTable cjRows = stored(cj, DateTime.Today);
+			Assert.Equal(3, cjRows.Rows.Count);
+			Assert.Equal(1271.96 * 0.92, finalTotal(cjRows), 3);
+			Assert.Equal(0.92, new Currency().getNearestCurrency(DateTime.Today, "USD", "EUR"), 6);
+		}
+
+		[Fact]
+		public void AFailedSignInStoresNothing()
+		{
+			int signedIn = addAccount("TD", "td_user", "td_pass", "EUR", "My Blog");
+			int refused = addAccount("TD", "td_user", "wrong", "EUR", "My Blog");
+
+			retrieve(DateTime.Today);
+
+			Assert.Equal(3, stored(signedIn, DateTime.Today).Rows.Count);
+			Assert.Equal(0, stored(refused, DateTime.Today).Rows.Count);
+		}
+
+		[Fact]
+		public void TheNearestEarlierStoredRateIsUsedWhenTheRatePageFails()
+		{
+			// the example rates file has no rate two days back, so the rate page answers 404
+			DateTime day = DateTime.Today.AddDays(-2);
+			int aw = addAccount("AW", "aw_user", "aw_pass", "GBP", "");
+			new Currency().saveCurrency(day.AddDays(-3), "GBP", "EUR", 1.10);
+			new Currency().saveCurrency(day.AddDays(1), "GBP", "EUR", 1.30);
+
+			retrieve(day);
+
+			Assert.Equal(8.0 * 1.10, finalTotal(stored(aw, day)), 3);
+			// and that rate is kept as the day's rate
+			DataTable rates = DatabasePool.dataPool.selectSQL("SELECT CURRENCYAMOUNT FROM CURRENCYTABLE WHERE CRDATE=" + CommonResource.dateToFBSQL(day)).Tables[0];
+			Assert.Equal(1.10, Convert.ToDouble(rates.Rows[0]["CURRENCYAMOUNT"]), 6);
+		}
+	}
+}
