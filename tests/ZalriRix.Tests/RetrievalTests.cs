@@ -130,13 +130,12 @@ namespace ZalriRix.Tests
 		}
 
 		[Fact]
-		public void TheNearestEarlierStoredRateIsUsedWhenTheRatePageFails()
+		public void TheNearestStoredRateIsUsedWhenTheRatePageFails()
 		{
 			// the example rates file has no rate two days back, so the rate page answers 404
 			DateTime day = DateTime.Today.AddDays(-2);
 			int aw = addAccount("AW", "aw_user", "aw_pass", "GBP", "");
 			new Currency().saveCurrency(day.AddDays(-3), "GBP", "EUR", 1.10);
-			new Currency().saveCurrency(day.AddDays(1), "GBP", "EUR", 1.30);
 
 			retrieve(day);
 

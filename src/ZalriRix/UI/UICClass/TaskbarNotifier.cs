@@ -40,9 +40,10 @@ namespace ZalriRix.UI.UICClass
 		public TaskbarNotifier(Bitmap skin, Bitmap closeBox)
 		{
 			InitializeComponent();
-			skinBitmap = skin;
-			closeBitmap = closeBox;
-			this.BackgroundImage = skin;
+			// Drawn from 32-bit copies: libgdiplus converts an indexed bitmap again on every paint.
+			skinBitmap = new Bitmap(skin);
+			closeBitmap = new Bitmap(closeBox);
+			this.BackgroundImage = skinBitmap;
 			this.ClientSize = skin.Size;
 			titleFont = new Font(this.Font, FontStyle.Bold);
 			// The title band is the top 22 pixels of the skin; the close box sits at its right.

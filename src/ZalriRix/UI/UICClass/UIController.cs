@@ -109,8 +109,9 @@ namespace ZalriRix.UI.UICClass {
 		{
 			// The form is embedded as a borderless child of the given control, with no taskbar
 			// entry of its own. BringToFront puts it above screens shown earlier in the same
-			// control.
-			aForm.MdiParent = applicationMainForm;
+			// control. Mono refuses a parent control for a form that has an MDI parent, so the form
+			// is made a child window directly.
+			aForm.TopLevel = false;
 			aForm.Parent = aParent;
 			aForm.ShowInTaskbar = false;			
 			aForm.FormBorderStyle = FormBorderStyle.None;
