@@ -665,7 +665,10 @@ namespace ZalriRix
         /// </summary>
         private void MainFrm_Resize(object sender, EventArgs e)
         {
-            if (FormWindowState.Minimized == this.WindowState)
+            // Mono also raises Resize for the minimized form while it is not shown, during the
+            // start-up password prompt; hiding it then cleared the lock before niShowForm checked
+            // it, and the locked window was shown. Only a shown form goes to the tray.
+            if (FormWindowState.Minimized == this.WindowState && this.Visible)
                 HideInIconTray();
         }
 

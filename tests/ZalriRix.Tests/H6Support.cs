@@ -104,7 +104,7 @@ namespace ZalriRix.Tests
 		public static Process MailReceiver(List<string> output, out int port)
 		{
 			port = FreePort();
-			Process receiver = Start("python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port, output);
+			Process receiver = Start("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port, output);
 			DateTime limit = DateTime.Now.AddSeconds(10);
 			while (DateTime.Now < limit)
 				try { new TcpClient("127.0.0.1", port).Close(); break; }
@@ -140,6 +140,29 @@ namespace ZalriRix.Tests
 			string line = stub.StandardOutput.ReadLine();
 			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + line.Substring(line.LastIndexOf(':') + 1));
 			return stub;
+		}
+
+		/// <summary>Puts a stand-in for the desktop's opener first on PATH; it notes what it opens in the file returned.</summary>
+		public static string FakeOpener()
+		{
+			string bin = Path.Combine(Path.GetTempPath(), "h6-open-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(bin);
+			File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\nprintf '%s\\n' \"$1\" >> " + bin + "/opened\n");
+			Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+			return Path.Combine(bin, "opened");
+		}
+
+		/// <summary>What the stand-in opener was asked to open; then it is taken off PATH.</summary>
+		public static string Opened(string log)
+		{
+			string bin = Path.GetDirectoryName(log);
+			for (int wait = 0; wait < 50 && !File.Exists(log); wait++)
+				System.Threading.Thread.Sleep(100);
+			string opened = File.Exists(log) ? File.ReadAllText(log).Trim() : null;
+			Environment.SetEnvironmentVariable("PATH", Environment.GetEnvironmentVariable("PATH").Replace(bin + ":", ""));
+			Directory.Delete(bin, true);
+			return opened;
 		}
 
 		public static void Stop(Process process)

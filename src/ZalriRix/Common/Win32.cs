@@ -107,8 +107,10 @@ namespace ZalriRix.Common
 		{
 			try
 			{
-				ProcessStartInfo startInfo = new ProcessStartInfo(lpFile, lpParameters);
-				startInfo.UseShellExecute = true;
+				// Mono's shell execute only runs programs: a document or a web address fails with
+				// "Cannot find the specified file". The desktop's opener is started with it instead.
+				ProcessStartInfo startInfo = new ProcessStartInfo("xdg-open", "\"" + lpFile + "\" " + lpParameters);
+				startInfo.UseShellExecute = false;
 				if (lpDirectory != null && lpDirectory.Length > 0)
 					startInfo.WorkingDirectory = lpDirectory;
 				Process.Start(startInfo);

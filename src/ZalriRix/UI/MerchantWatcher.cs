@@ -755,7 +755,7 @@ namespace ZalriRix.UI
             {
                 DataTable dsRevenueOverview = networkCommision.networkTotals(aDate1, aDate2, groupName);
                 double IncomeTotal = networkCommision.CommisionTotalByDate(aDate1, aDate2, groupName);
-                int ClickTotal = networkCommision.ClickTotalByDate(aDate1, aDate2, string.Empty);
+                int ClickTotal = networkCommision.ClickTotalByDate(aDate1, aDate2, groupName);
                 // Order matters: the chart reads the untouched network rows. The table step then
                 // adds the share column and the TOTAL row, whose RNCODE of -1 the chart's network
                 // lookup would receive.

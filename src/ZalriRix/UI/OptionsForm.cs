@@ -166,7 +166,9 @@ namespace ZalriRix.UI
             this.TCSettings.Controls.Add(this.PageUpdate);
             this.TCSettings.Dock = System.Windows.Forms.DockStyle.Fill;
             this.TCSettings.Location = new System.Drawing.Point(0, 0);
-            this.TCSettings.Multiline = true;
+            // Mono lays a multiline strip out on one row and cuts its last tab off; a single row
+            // gets scroll buttons.
+            this.TCSettings.Multiline = false;
             this.TCSettings.Name = "TCSettings";
             this.TCSettings.SelectedIndex = 0;
             this.TCSettings.Size = new System.Drawing.Size(346, 336);

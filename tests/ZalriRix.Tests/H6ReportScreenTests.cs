@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using Xunit;
+using ZalriRix.DBController;
+using ZalriRix.UI;
+using ZalriRix.UI.UICClass;
+
+namespace ZalriRix.Tests
+{
+	/// <summary>
+	/// The report screens (J8 Merchant Watcher, J9 Top/Poor Merchants, J10 the details dialogs,
+	/// J17 the grids' export) over two networks' sales of two days.
+	/// </summary>
+	[Collection("Database")]
+	public class H6ReportScreenTests
+	{
+		private static readonly DateTime Day = H6.Day, Next = H6.Day.AddDays(1);
+
+		public H6ReportScreenTests()
+		{
+			H6.Clean();
+			int cj = H6.Account("CJ", "CJ main");
+			int aw = H6.Account("AW", "AW main");
+			H6.Sales(cj, "CJ", Day, "Shop", 100, "10", "Store", 50, "0");
+			H6.Sales(cj, "CJ", Next, "Shop", 100, "5");
+			H6.Sales(aw, "AW", Day, "Books", 200, "30", "Games", 300, "0");
+			new MerchantGroup().addGroupDefinition("Watched");
+			new MerchantGroup().addMerchant("Watched", "CJ", "Shop");
+		}
+
+		/// <summary>The watcher the program shows, new, over Day and the day after.</summary>
+		private static MerchantWatcher watcher()
+		{
+			UIController.merchantWatcher.Dispose();
+			MerchantWatcher screen = UIController.merchantWatcher;
+			screen.Show();
+			H6.Control<DateEdit>(screen, "queryDate1").DateTime = Day;
+			H6.Control<DateEdit>(screen, "queryDate2").DateTime = Next;
+			return screen;
+		}
+
+		private static DataRow network(DataTable overview, string name)
+		{
+			return overview.Select("NETWORKNAME='" + name + "'")[0];
+		}
+
+		[Fact]
+		public void MerchantWatcherTotalsNetworksAndFillsTheSelectedNetworksGrids()
+		{
+			UiThread.Run(() =>
+			{
+				MerchantWatcher screen = watcher();
+				DataTable overview = H6.Rows(screen, "gcRevenueOverview");
+				Assert.Equal(3, overview.Rows.Count);
+				Assert.Equal("TOTAL", overview.Rows[0]["NETWORKNAME"]);
+				Assert.Equal(45m, Convert.ToDecimal(overview.Rows[0]["FINALCOMMISIONTOTAL"]));
+				Assert.Equal(750, Convert.ToInt32(overview.Rows[0]["CLICKTOTAL"]));
+				Assert.Equal("33.33 %", network(overview, "CJ main")["INCOMESHARE"]);
+				Assert.Equal("Sum : 45.00 EUR", H6.Control<Label>(screen, "lblSum").Text);
+
+				System.Drawing.PieChart.PieChartControl pie = H6.Control<System.Drawing.PieChart.PieChartControl>(screen, "m_panelDrawing");
+				int cjSlice = Array.IndexOf(pie.Texts, "CJ");
+				Assert.Equal(15m, pie.Values[cjSlice]);
+				Assert.Equal("CJ main" + Environment.NewLine + "15.00 EUR" + Environment.NewLine + "33.33 %", pie.ToolTips[cjSlice]);
+
+				H6.Select(screen, "gcRevenueOverview", overview.Rows.IndexOf(network(overview, "CJ main")));
+				Assert.Equal("CJ main details...", H6.Control<Label>(screen, "lblNetworkName").Text);
+				Assert.Equal(3, H6.Rows(screen, "gcDetailReportDays").Rows.Count);
+				DataTable merchants = H6.Rows(screen, "gcDetailReportTotals");
+				Assert.Equal(new[] { "Shop", "Store" }, merchants.Rows.Cast<DataRow>().Select(r => r["MERCHANT"].ToString()));
+				Assert.Equal("250", H6.Control<GridColumn>(screen, "gcTOTCLICK").SummaryItem.SummaryText);
+				Assert.Equal("15.00", H6.Control<GridColumn>(screen, "gcTOTFINALCOMMISION").SummaryItem.SummaryText);
+				screen.Dispose();
+			});
+		}
+
+		[Fact]
+		public void AGroupLimitsEveryWatcherFigureToItsMerchants()
+		{
+			UiThread.Run(() =>
+			{
+				MerchantWatcher screen = watcher();
+				H6.Control<ImageComboBoxEdit>(screen, "cbGroup").EditValue = "Watched";
+				DataTable overview = H6.Rows(screen, "gcRevenueOverview");
+				Assert.Equal(2, overview.Rows.Count);
+				// the TOTAL row sums the rows below it: the group's clicks, not every merchant's
+				Assert.Equal(15m, Convert.ToDecimal(overview.Rows[0]["FINALCOMMISIONTOTAL"]));
+				Assert.Equal(200, Convert.ToInt32(overview.Rows[0]["CLICKTOTAL"]));
+				Assert.Equal(7.5, Convert.ToDouble(overview.Rows[0]["EPC"]), 6);
+				H6.Select(screen, "gcRevenueOverview", 1);
+				Assert.Single(H6.Rows(screen, "gcDetailReportTotals").Rows);
+				screen.Dispose();
+			});
+		}
+
+		[Fact]
+		public void TopMerchantsEarnedMostFirstAndPoorMerchantsClickedMostFirst()
+		{
+			UiThread.Run(() =>
+			{
+				foreach (Form report in new Form[] { UIController.topMerchantsReport, UIController.poorMerchantsReport })
+				{
+					H6.Control<DateEdit>(report, "queryDate1").DateTime = Day;
+					H6.Control<DateEdit>(report, "queryDate2").DateTime = Next;
+				}
+				DataTable top = H6.Rows(UIController.topMerchantsReport, "gcTopMerchants");
+				Assert.Equal(new[] { "Books", "Shop" }, top.Rows.Cast<DataRow>().Select(r => r["MERCHANT"].ToString()));
+				Assert.Equal(15m, Convert.ToDecimal(top.Rows[1]["FINALCOMMISION"]));
+				DataTable poor = H6.Rows(UIController.poorMerchantsReport, "gcPoorMerchants");
+				Assert.Equal(new[] { "Games", "Store" }, poor.Rows.Cast<DataRow>().Select(r => r["MERCHANT"].ToString()));
+			});
+		}
+
+		[Fact]
+		public void DetailsDialogsShowEachDayOverARangeThatCanBeChanged()
+		{
+			var seen = new List<string>();
+			List<string> shown = UiThread.Run(() =>
+			{
+				MerchantWatcher screen = watcher();
+				DataTable overview = H6.Rows(screen, "gcRevenueOverview");
+				H6.Select(screen, "gcRevenueOverview", overview.Rows.IndexOf(network(overview, "CJ main")));
+				UiThread.Call(screen, "gcRevenueOverview_DoubleClick", null, EventArgs.Empty);
+				H6.Select(screen, "gcDetailReportTotals", 0);
+				UiThread.Call(screen, "gcDetailReportTotals_DoubleClick", null, EventArgs.Empty);
+				screen.Dispose();
+			}, (dialog, text) =>
+			{
+				string grid = dialog is NetworkDetails ? "gcNetworkDetails" : "gcMerchantDetails";
+				DataTable days = H6.Rows(dialog, grid);
+				seen.Add(days.Rows.Count + " " + Convert.ToDouble(days.Rows[0]["EPC"]).ToString("0.00"));
+				H6.Control<DateEdit>(dialog, "queryDate2").DateTime = Day;
+				seen.Add(H6.Rows(dialog, grid).Rows.Count.ToString());
+				return DialogResult.Cancel;
+			});
+			Assert.Equal(2, shown.Count);
+			Assert.Contains("|CJ main|", shown[0]);
+			Assert.Contains("|CJ main Shop|", shown[1]);
+			// EPC is 100 x commission / clicks: the network's first day 10 over 150, Shop's 10 over 100
+			Assert.Equal(new[] { "2 6.67", "1", "2 10.00", "1" }, seen);
+		}
+
+		[Fact]
+		public void ExportToXlsWritesTheGridsRows()
+		{
+			string written = null, opener = H6.FakeOpener();
+			UiThread.Run(() =>
+			{
+				TopMerchantsReport report = UIController.topMerchantsReport;
+				report.Show();
+				H6.Control<DateEdit>(report, "queryDate1").DateTime = Day;
+				GridControl grid = H6.Control<GridControl>(report, "gcTopMerchants");
+				string folder = Path.Combine(Application.StartupPath, "Temp");
+				DateTime before = DateTime.Now.AddSeconds(-1);
+				UiThread.Pump(300);
+				// a right click on the grid, then a click on the menu's first item
+				Point at = grid.PointToScreen(new Point(40, 40));
+				System.Diagnostics.Process.Start("xdotool", string.Format("sleep 0.3 mousemove {0} {1} click 3 sleep 0.7 mousemove {2} {3} click 1", at.X, at.Y, at.X + 15, at.Y + 8));
+				UiThread.Pump(2500);
+				written = Directory.GetFiles(folder, "*.xls").Select(f => new FileInfo(f)).Where(f => f.LastWriteTime >= before).Single().FullName;
+				report.Hide();
+			});
+			string sheet = File.ReadAllText(written);
+			Assert.True(sheet.IndexOf("Books") > 0 && sheet.IndexOf("Books") < sheet.IndexOf("Shop"), sheet);
+			Assert.Contains(">45.00<", sheet); // the footer's commission total
+			Assert.Equal(written, H6.Opened(opener));
+		}
+	}
+}

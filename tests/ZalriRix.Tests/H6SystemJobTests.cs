@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using ZalriRix.BusinessLogic;
+using ZalriRix.Common;
+using ZalriRix.DBController;
+using ZalriRix.UI.UICClass;
+
+namespace ZalriRix.Tests
+{
+	/// <summary>
+	/// J16: the system jobs the half-hourly timer runs, against the web stand-in's example product
+	/// home (a newer release 2 and one news item) and a mail receiver.
+	/// </summary>
+	[Collection("Database")]
+	public class H6SystemJobTests : IDisposable
+	{
+		private readonly Process stub;
+
+		public H6SystemJobTests()
+		{
+			H6.Clean();
+			Settings.AutoUpdate = false;
+			stub = H6.WebStub("stubs/webstub/example");
+		}
+
+		public void Dispose()
+		{
+			H6.Stop(stub);
+		}
+
+		private static TaskbarNotifier notifier
+		{
+			get { return UiThread.Field<TaskbarNotifier>(typeof(UIController), "AffNotifier"); }
+		}
+
+		/// <summary>One tick of the system jobs timer of a new schedule whose timers are stopped.</summary>
+		private static void tick()
+		{
+			if (notifier.TaskbarState != EnumTaskbarState.UnExpanded)
+				UiThread.Call(notifier, "hideNotifier");
+			JobSchedule jobs = new JobSchedule();
+			UiThread.Field<Timer>(jobs, "dataRetrieverTimer").Dispose();
+			UiThread.Field<Timer>(jobs, "systemJobsTimer").Dispose();
+			UiThread.Call(jobs, "systemJobsTimerTick", null, EventArgs.Empty);
+		}
+
+		[Fact]
+		public void TheJobsEmptyTempMailTheOverviewNotifyHourlyAndOfferTheUpdate()
+		{
+			H6.Sales(H6.Account("CJ", "CJ main"), "CJ", DateTime.Today, "Shop", 100, "12.5");
+			var received = new List<string>();
+			int port;
+			Process receiver = H6.MailReceiver(received, out port);
+			try
+			{
+				Settings.mailerIsActive = true;
+				Settings.MailSMTPServer = "127.0.0.1";
+				Settings.MailSMTPPort = port;
+				Settings.MailFromAddress = Settings.MailToAddress = "me@example.com";
+				Settings.MailHour = DateTime.Now.Hour;
+				Settings.RevenueNotificationState = 2;
+				Settings.FinalReadNewsNo = 1;
+				CommonResource.UserIsWarnedForUpdate = false;
+				string leftOver = Path.Combine(CommonResource.ApplicationTempFolder, "h6-left-over.txt");
+				File.WriteAllText(leftOver, "x");
+				DateTime start = DateTime.Now.AddSeconds(-1);
+				string notified = null;
+
+				List<string> shown = UiThread.Run(() =>
+				{
+					tick();
+					notified = notifier.TaskbarState + " " + UiThread.Field<string>(notifier, "contentText");
+					// half an hour later: no second mail, notification or update prompt
+					tick();
+					notified += " " + notifier.TaskbarState;
+				}, (dialog, text) => DialogResult.No);
+
+				Assert.False(File.Exists(leftOver));
+				Assert.True(H6.Received(received, "Subject: Revenue Overview " + DateTime.Today.ToShortDateString()), string.Join("\n", received));
+				Assert.True(H6.Received(received, "Shop"));
+				Assert.True(Settings.mailPostTime >= start.AddSeconds(-1));
+				Assert.Equal("Expanding Updated commision" + Environment.NewLine + DateTime.Today.ToShortDateString() + Environment.NewLine + "12.50 EUR UnExpanded", notified);
+				System.Threading.Thread.Sleep(500);
+				lock (received)
+					Assert.Single(received, line => line.StartsWith("Subject: Revenue Overview"));
+				Assert.True(Settings.LastNotificationTime >= start.AddSeconds(-1));
+				Assert.Contains("A newer version (1.1) of Zalririx is available", Assert.Single(shown));
+			}
+			finally
+			{
+				H6.Stop(receiver);
+			}
+		}
+
+		[Fact]
+		public void UnreadNewsIsShownOnceAndItsClickOpensItsSite()
+		{
+			Settings.RevenueNotificationState = 1;
+			CommonResource.UserIsWarnedForUpdate = true;
+			string opener = H6.FakeOpener();
+			string title = null;
+			UiThread.Run(() =>
+			{
+				tick();
+				title = UiThread.Field<string>(notifier, "titleText");
+				UiThread.Pump(800);
+				Rectangle content = UiThread.Field<Rectangle>(notifier, "contentRectangle");
+				Point at = notifier.PointToScreen(new Point(content.X + content.Width / 2, content.Y + content.Height / 2));
+				Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1");
+				UiThread.Pump(1500);
+			});
+			Assert.Equal("Version 1.1 is out", title);
+			Assert.Equal(1, Settings.FinalReadNewsNo);
+			Assert.Equal("http://www.product-home.example/news/", H6.Opened(opener));
+		}
+	}
+}
