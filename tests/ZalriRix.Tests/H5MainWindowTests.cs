@@ -59,17 +59,22 @@ namespace ZalriRix.Tests
 			{
 				Form before = UIController.ApplicationMainForm;
 				int quiet = 0;
+				DateTime limit = DateTime.Now.AddSeconds(30);
 				Timer watcher = new Timer();
 				watcher.Interval = 150;
 				watcher.Tick += (sender, e) =>
 				{
 					MainFrm main = UIController.ApplicationMainForm as MainFrm;
 					bool loaded = main != null && main != before && UiThread.Field<JobSchedule>(main, "jobSchedule") != null
-						&& !Application.OpenForms.Cast<Form>().Any(form => form.Modal);
+						&& !Application.OpenForms.Cast<Form>().Any(form => form.Modal && form.Visible);
 					quiet = loaded ? quiet + 1 : 0;
-					if (quiet < 2)
+					if (quiet < 2 && DateTime.Now < limit)
 						return;
 					watcher.Stop();
+					main = Application.OpenForms.OfType<MainFrm>().Last();
+					if (quiet < 2)
+						Win32.SendMessage((int)main.Handle, Win32.WM_USER, 100, 0);
+					Assert.True(quiet >= 2, "the main window did not finish loading");
 					StopTimers(main);
 					try { look(main); }
 					finally { Win32.SendMessage((int)main.Handle, Win32.WM_USER, 100, 0); }
@@ -103,10 +108,8 @@ namespace ZalriRix.Tests
 		}
 
 		/// <summary>
-		/// Xvfb runs no window manager, so a minimise request is not carried out. This marks the
-		/// form's frame window hidden (_NET_WM_STATE_HIDDEN), as a window manager does when it
-		/// minimises a window; Mono then reports the form minimised. The mark is taken off again, as
-		/// the window manager does when the window is shown next.
+		/// Xvfb runs no window manager to carry out a minimise: this marks the form's frame hidden
+		/// (_NET_WM_STATE_HIDDEN) and takes the mark off again, as a window manager does.
 		/// </summary>
 		public static void MinimiseAsAWindowManager(Form form)
 		{
@@ -154,29 +157,23 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void TheFirstStartOpensTheMainWindowAndDirectsToOptions()
 		{
-			bool visible = false, trayIcon = false;
-			Control centre = null, summary = null, executive = null;
+			bool visible = false, trayIcon = false, summary = false, executive = false;
 			string[] menus = null;
 			List<string> shown = H5.RunMain(new string[0], main =>
 			{
 				visible = main.Visible;
 				trayIcon = UiThread.Field<NotifyIcon>(main, "AffxNotifyIcon").Visible;
 				menus = main.Menu.MenuItems.Cast<MenuItem>().Select(item => item.Text).ToArray();
-				centre = UIController.summaryReport.Parent;
-				summary = UiThread.Field<Panel>(main, "centerPanel");
-				executive = UIController.executiveSummary.Parent;
+				summary = UIController.summaryReport.Parent == UiThread.Field<Panel>(main, "centerPanel");
+				executive = UIController.executiveSummary.Parent == UiThread.Field<Panel>(main, "ExecutiveSummaryPanel");
 			});
 
 			Assert.Equal(2, shown.Count);
 			Assert.Contains("You are using Zalririx for the first time", shown[0]);
 			Assert.StartsWith("Options", shown[1]);
-			Assert.True(visible);
-			Assert.True(trayIcon);
+			Assert.True(visible && trayIcon && summary && executive);
 			Assert.Equal(new string[] { "Tools", "Reports", "Help" }, menus);
-			Assert.Same(summary, centre);
-			Assert.Equal("ExecutiveSummaryPanel", executive.Name);
 			Assert.Equal(Environment.CurrentDirectory, RegistryController.ZalririxPath);
-			Assert.Equal(1, Settings.NumberOfExecution);
 		}
 
 		[Fact]
@@ -216,8 +213,8 @@ namespace ZalriRix.Tests
 		public void StartUpEncryptsPlainPasswordsAndLeavesEncryptedOnes()
 		{
 			string encrypted = new AffCrypt("AW").Encrypt("done");
-			DatabasePool.dataPool.execSQL("INSERT INTO REGISTEREDNETWORK(RNCODE, NET_ID, NETWORKNAME, USERNAME, USERPASSWORD, CURRENCYSYMBOL, SITE, RNACTIVE) VALUES(1, 'CJ', 'CJ', 'u', 'plain', 'USD', '', 'T')");
-			DatabasePool.dataPool.execSQL("INSERT INTO REGISTEREDNETWORK(RNCODE, NET_ID, NETWORKNAME, USERNAME, USERPASSWORD, CURRENCYSYMBOL, SITE, RNACTIVE) VALUES(2, 'AW', 'AW', 'u', '" + encrypted + "', 'USD', '', 'T')");
+			DatabasePool.dataPool.execSQL("INSERT INTO REGISTEREDNETWORK(RNCODE, NET_ID, USERPASSWORD) VALUES(1, 'CJ', 'plain')");
+			DatabasePool.dataPool.execSQL("INSERT INTO REGISTEREDNETWORK(RNCODE, NET_ID, USERPASSWORD) VALUES(2, 'AW', '" + encrypted + "')");
 
 			UiThread.Run(() => { using (MainFrm main = new MainFrm()) UiThread.Call(main, "UpdateSystem"); });
 

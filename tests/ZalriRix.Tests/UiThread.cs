@@ -37,14 +37,25 @@ namespace ZalriRix.Tests
 				{
 					System.Windows.Forms.Timer answerer = new System.Windows.Forms.Timer();
 					answerer.Interval = 100;
+					// Mono keeps a dialog's DialogResult from its last showing (it does not reset it to
+					// None in ShowDialog), so a dialog is answered once each time it is shown.
+					HashSet<Form> answered = new HashSet<Form>();
 					answerer.Tick += (sender, e) =>
 					{
 						foreach (Form form in new List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-							if (form.Modal && form.Visible && form.DialogResult == DialogResult.None)
+							if (form.Modal && form.Visible && !answered.Contains(form))
 							{
 								string text = TextOf(form);
 								shown.Add(text);
-								form.DialogResult = answer == null ? DialogResult.Cancel : answer(form, text);
+								DialogResult result = answer == null ? DialogResult.Cancel : answer(form, text);
+								if (result != DialogResult.None)
+								{
+									answered.Add(form);
+									EventHandler hidden = null;
+									hidden = (s, a) => { if (!form.Visible) { answered.Remove(form); form.VisibleChanged -= hidden; } };
+									form.VisibleChanged += hidden;
+								}
+								form.DialogResult = result;
 							}
 					};
 					answerer.Start();
