@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -108,8 +109,9 @@ namespace ZalriRix.Common
 			try
 			{
 				// Mono's shell execute only runs programs: a document or a web address fails with
-				// "Cannot find the specified file". The desktop's opener is started with it instead.
-				ProcessStartInfo startInfo = new ProcessStartInfo("xdg-open", "\"" + lpFile + "\" " + lpParameters);
+				// "Cannot find the specified file". The desktop's opener is started with it instead,
+				// and a path the program joined with backslashes is given with the system's separators.
+				ProcessStartInfo startInfo = new ProcessStartInfo("xdg-open", "\"" + lpFile.Replace('\\', Path.DirectorySeparatorChar) + "\" " + lpParameters);
 				startInfo.UseShellExecute = false;
 				if (lpDirectory != null && lpDirectory.Length > 0)
 					startInfo.WorkingDirectory = lpDirectory;

@@ -43,9 +43,7 @@ namespace ZalriRix.UI.UICClass
             link.ExportAll = true;
             link.ExportTo(true);
             // Opens the file in its associated program; show mode 1 is a normal window.
-            // Mono maps the backslashes of the temp path for its own file calls only, so the opener is
-            // given the path with the system's separators.
-            Win32.ShellExecute(0,"OPEN",AttendeesFilePath.Replace('\\', System.IO.Path.DirectorySeparatorChar),string.Empty,string.Empty,1);
+            Win32.ShellExecute(0,"OPEN",AttendeesFilePath,string.Empty,string.Empty,1);
 
         }
         /// <summary>
