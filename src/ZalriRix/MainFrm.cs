@@ -33,6 +33,8 @@ namespace ZalriRix
         private static bool showInSystemTray = false;
         private static bool callerIsUpdate = false;
         private static bool systemIsInitializing = true;
+        // Mono raises Resize with the minimized state that the form leaves while it is shown.
+        private bool formIsBeingShown;
         private Panel topPanel;
         private Panel leftPanel;
         private Panel centerPanel;
@@ -283,6 +285,7 @@ namespace ZalriRix
                 // A modal Options dialog is closed before the main form is shown again from the
                 // tray.
                 UIController.optionsForm.Close();
+                formIsBeingShown = true;
                 this.Show();
                 if (!CommonResource.ApplicationIsDisplayed)
                 {
@@ -291,6 +294,7 @@ namespace ZalriRix
                 }
                 else
                     this.WindowState = FormWindowState.Normal;
+                formIsBeingShown = false;
 
                 this.BringToFront();
             }
@@ -665,10 +669,8 @@ namespace ZalriRix
         /// </summary>
         private void MainFrm_Resize(object sender, EventArgs e)
         {
-            // Mono also raises Resize for the minimized form while it is not shown, during the
-            // start-up password prompt; hiding it then cleared the lock before niShowForm checked
-            // it, and the locked window was shown. Only a shown form goes to the tray.
-            if (FormWindowState.Minimized == this.WindowState && this.Visible)
+            // Only a form minimized while shown goes to the tray, not one being started or shown.
+            if (FormWindowState.Minimized == this.WindowState && this.Visible && !systemIsInitializing && !formIsBeingShown)
                 HideInIconTray();
         }
 

@@ -23,37 +23,12 @@ namespace ZalriRix.Common
 		/// </summary>
 		public static int FindWindow(string lpClassName, string lpWindowName)
 		{
-			foreach (Form form in Application.OpenForms)
-				if (form.Text == lpWindowName && ClassOf(form.Handle) == lpClassName)
-					return (int)form.Handle;
 			IntPtr display = OpenDisplay();
 			if (display == IntPtr.Zero)
 				return 0;
 			try
 			{
-				IntPtr root, parent, children;
-				int count;
-				if (XQueryTree(display, XDefaultRootWindow(display), out root, out parent, out children, out count) == 0)
-					return 0;
-				for (int i = 0; i < count; i++)
-				{
-					IntPtr window = Marshal.ReadIntPtr(children, i * IntPtr.Size);
-					IntPtr name;
-					if (XFetchName(display, window, out name) == 0)
-						continue;
-					bool found = Marshal.PtrToStringAnsi(name) == lpWindowName;
-					XFree(name);
-					if (found && ClassOf(display, window) == lpClassName)
-					{
-						// the form's own handle is the client window inside the frame found here
-						IntPtr client = window, clientChildren;
-						int clientCount;
-						if (XQueryTree(display, window, out root, out parent, out clientChildren, out clientCount) != 0 && clientCount > 0)
-							client = Marshal.ReadIntPtr(clientChildren, 0);
-						return (int)client;
-					}
-				}
-				return 0;
+				return (int)FindWindow(display, XDefaultRootWindow(display), lpClassName, lpWindowName);
 			}
 			finally
 			{
@@ -152,6 +127,31 @@ namespace ZalriRix.Common
 			XFree(hint.res_name);
 			XFree(hint.res_class);
 			return className;
+		}
+
+		/// <summary>
+		/// Searches the window and the whole tree below it, as a window manager puts the program's
+		/// windows inside frames of its own. The form's own handle is the client window inside the
+		/// window that bears the title.
+		/// </summary>
+		private static IntPtr FindWindow(IntPtr display, IntPtr window, string className, string windowName)
+		{
+			IntPtr root, parent, children, name, found = IntPtr.Zero;
+			int count;
+			if (XQueryTree(display, window, out root, out parent, out children, out count) == 0)
+				return IntPtr.Zero;
+			if (XFetchName(display, window, out name) != 0)
+			{
+				bool named = Marshal.PtrToStringAnsi(name) == windowName;
+				XFree(name);
+				if (named && ClassOf(display, window) == className)
+					found = count > 0 ? Marshal.ReadIntPtr(children, 0) : window;
+			}
+			for (int i = 0; i < count && found == IntPtr.Zero; i++)
+				found = FindWindow(display, Marshal.ReadIntPtr(children, i * IntPtr.Size), className, windowName);
+			if (children != IntPtr.Zero)
+				XFree(children);
+			return found;
 		}
 
 		private static IntPtr OpenDisplay()

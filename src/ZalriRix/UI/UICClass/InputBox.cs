@@ -110,7 +110,9 @@ namespace ZalriRix.UI.UICClass
 				box.OKBtn.Text = buttonText;
 				if (password)
 					box.eText.Properties.PasswordChar = '*';
-				result.ReturnCode = box.ShowDialog();
+				// Given no owner, Mono makes the active window the owner and activates it when the
+				// box closes: a window manager then shows the main form even while it is hidden.
+				result.ReturnCode = box.ShowDialog(new NativeWindow());
 				result.Text = box.eText.Text;
 			}
 			return result;
