@@ -3,13 +3,14 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using Xunit;
 using ZalriRix.BusinessLogic;
 using ZalriRix.Common;
 using ZalriRix.DataAccessLayer;
 using ZalriRix.DBController;
+using ZalriRix.UI;
 using ZalriRix.UI.UICClass;
 
 namespace ZalriRix.Tests
@@ -22,12 +23,7 @@ namespace ZalriRix.Tests
 	public class RetrievalTests : IDisposable
 	{
 		private readonly Process stub;
-
-		static RetrievalTests()
-		{
-			// an error in the director's completion tick fails the test instead of opening a dialog
-			Application.ThreadException += (sender, e) => { throw e.Exception; };
-		}
+		private readonly IWebProxy proxy = WebRequest.DefaultWebProxy;
 
 		public RetrievalTests()
 		{
@@ -60,6 +56,7 @@ namespace ZalriRix.Tests
 		{
 			stub.Kill();
 			stub.WaitForExit();
+			WebRequest.DefaultWebProxy = proxy;
 		}
 
 		private static int addAccount(string netId, string user, string password, string currency, string site)
@@ -68,18 +65,31 @@ namespace ZalriRix.Tests
 			return Convert.ToInt32(DatabasePool.dataPool.selectSQL("SELECT MAX(RNCODE) AS RNCODE FROM REGISTEREDNETWORK").Tables[0].Rows[0]["RNCODE"]);
 		}
 
-		private static void retrieve(DateTime day)
+		/// <summary>
+		/// The summary's fetch button opens the Data Retriever; its days are set and Fetch pressed.
+		/// The forms' thread then handles its messages until the director's completion tick has run.
+		/// </summary>
+		private static void retrieve(DateTime firstDay, DateTime lastDay)
 		{
-			BusinessDirector director = GlobalBusinessDirector.CurrentInstance;
-			director.FetchNetworkData(new DateTime[] { day }, true);
-			// the director stays busy until its completion tick on this thread has run
-			DateTime limit = DateTime.Now.AddSeconds(90);
-			while (!director.Ready(true))
+			UiThread.Run(() =>
 			{
-				Assert.True(DateTime.Now < limit, "the retrieval did not finish");
-				Application.DoEvents();
-				Thread.Sleep(50);
-			}
+				UiThread.Call(UIController.summaryReport, "btnFetchData_Click", null, EventArgs.Empty);
+				DateTime limit = DateTime.Now.AddSeconds(90);
+				while (!GlobalBusinessDirector.CurrentInstance.Ready(true))
+				{
+					Assert.True(DateTime.Now < limit, "the retrieval did not finish");
+					UiThread.Pump(50);
+				}
+			}, (dialog, text) =>
+			{
+				if (dialog is DataRetriever)
+				{
+					UiThread.Field<DateEdit>(dialog, "queryDate1").DateTime = firstDay;
+					UiThread.Field<DateEdit>(dialog, "queryDate2").DateTime = lastDay;
+					UiThread.Field<SimpleButton>(dialog, "btnFetch").PerformClick();
+				}
+				return DialogResult.Cancel;
+			});
 		}
 
 		private static DataTable stored(int rnCode, DateTime day)
@@ -96,12 +106,12 @@ namespace ZalriRix.Tests
 		}
 
 		[Fact]
-		public void TwoNetworksAreStoredInTheReportingCurrency()
+		public void TheDataRetrieverStoresTwoNetworksDaysInTheReportingCurrency()
 		{
 			int aw = addAccount("AW", "aw_user", "aw_pass", "GBP", "");
 			int cj = addAccount("CJ", "cj_user", "cj_pass", "USD", "");
 
-			retrieve(DateTime.Today);
+			retrieve(DateTime.Today.AddDays(-1), DateTime.Today);
 
 			// AW: five merchants over three pages of report 1, and report 2 adding to Acme Books and one more
 			DataTable awRows = stored(aw, DateTime.Today);
@@ -115,6 +125,9 @@ namespace ZalriRix.Tests
 			Assert.Equal(3, cjRows.Rows.Count);
 			Assert.Equal(1271.96 * 0.92, finalTotal(cjRows), 3);
 			Assert.Equal(0.92, new Currency().getNearestCurrency(DateTime.Today, "USD", "EUR"), 6);
+			// the day before, at that day's rates
+			Assert.Equal(11.0 * 1.16, finalTotal(stored(aw, DateTime.Today.AddDays(-1))), 3);
+			Assert.Equal(20.0 * 0.93, finalTotal(stored(cj, DateTime.Today.AddDays(-1))), 3);
 		}
 
 		[Fact]
@@ -123,7 +136,7 @@ namespace ZalriRix.Tests
 			int signedIn = addAccount("TD", "td_user", "td_pass", "EUR", "My Blog");
 			int refused = addAccount("TD", "td_user", "wrong", "EUR", "My Blog");
 
-			retrieve(DateTime.Today);
+			retrieve(DateTime.Today, DateTime.Today);
 
 			Assert.Equal(3, stored(signedIn, DateTime.Today).Rows.Count);
 			Assert.Equal(0, stored(refused, DateTime.Today).Rows.Count);
@@ -137,7 +150,7 @@ namespace ZalriRix.Tests
 			int aw = addAccount("AW", "aw_user", "aw_pass", "GBP", "");
 			new Currency().saveCurrency(day.AddDays(-3), "GBP", "EUR", 1.10);
 
-			retrieve(day);
+			retrieve(day, day);
 
 			Assert.Equal(8.0 * 1.10, finalTotal(stored(aw, day)), 3);
 			// and that rate is kept as the day's rate

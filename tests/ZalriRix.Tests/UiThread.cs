@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -17,7 +18,14 @@ namespace ZalriRix.Tests
 
 		static UiThread()
 		{
-			Thread thread = new Thread(() => { foreach (Action action in work.GetConsumingEnumerable()) action(); });
+			Thread thread = new Thread(() =>
+			{
+				// an error in a timer tick or an event handler fails the test that runs it, instead of
+				// being swallowed or shown in a dialog
+				Application.ThreadException += (sender, e) => ExceptionDispatchInfo.Capture(e.Exception).Throw();
+				foreach (Action action in work.GetConsumingEnumerable())
+					action();
+			});
 			thread.IsBackground = true;
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
