@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraGrid;
 using LanmeVia.ChartControl;
 using Xunit;
 using ZalriRix.UI;
@@ -12,17 +11,15 @@ using ZalriRix.UI.UICClass;
 
 namespace ZalriRix.Tests
 {
+	/// <summary>
+	/// J6 Revenue Summary and J7 the executive summary.
+	/// </summary>
 	[Collection("Database")]
-	public class H5SummaryTests
+	public class SummaryScreenTests
 	{
-		public H5SummaryTests()
+		public SummaryScreenTests()
 		{
-			H5.Clean();
-		}
-
-		private static DataTable rows(Form form, string grid)
-		{
-			return (DataTable)UiThread.Field<GridControl>(form, grid).DataSource;
+			Harness.Clean();
 		}
 
 		[Fact]
@@ -30,15 +27,15 @@ namespace ZalriRix.Tests
 		{
 			// the 14th of last month, so the chart is one "previous month" away
 			DateTime day = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 14).AddMonths(-1);
-			int cj = H5.Account("CJ"), aw = H5.Account("AW");
+			int cj = Harness.Account("CJ"), aw = Harness.Account("AW");
 			List<object> earning = new List<object>(), idle = new List<object> { "Big", 0, 22 };
 			for (int i = 1; i <= 12; i++)
 				earning.AddRange(new object[] { "C" + i.ToString("00"), 10, i });
 			for (int i = 1; i <= 11; i++)
 				idle.AddRange(new object[] { "A" + i.ToString("00"), i, 0 });
-			H5.Sales(cj, "CJ", day, earning.ToArray());
-			H5.Sales(aw, "AW", day, idle.ToArray());
-			H5.Sales(cj, "CJ", day.AddDays(-1), "C01", 5, 7.4);
+			Harness.Sales(cj, "CJ", day, earning.ToArray());
+			Harness.Sales(aw, "AW", day, idle.ToArray());
+			Harness.Sales(cj, "CJ", day.AddDays(-1), "C01", 5, 7.4);
 
 			SummaryReport report = null;
 			DataTable overview = null, top = null, poor = null, dayBefore = null;
@@ -50,9 +47,9 @@ namespace ZalriRix.Tests
 				report = new SummaryReport();
 				report.Show();
 				UiThread.Field<DateEdit>(report, "queryDate").DateTime = day;
-				overview = rows(report, "gcIncomeOverview");
-				top = rows(report, "gcTopMerchants");
-				poor = rows(report, "gcPoorMerchants");
+				overview = Harness.Rows(report, "gcIncomeOverview");
+				top = Harness.Rows(report, "gcTopMerchants");
+				poor = Harness.Rows(report, "gcPoorMerchants");
 
 				Chart chart = UiThread.Field<Chart>(report, "commisionReportChart");
 				UiThread.Call(report, "btnDecMonth_Click", null, EventArgs.Empty);
@@ -63,15 +60,13 @@ namespace ZalriRix.Tests
 				thisMonthScale = chart.YAxis.Scale.Maximum;
 
 				UiThread.Call(report, "btnDecDate_Click", null, EventArgs.Empty);
-				dayBefore = rows(report, "gcIncomeOverview");
+				dayBefore = Harness.Rows(report, "gcIncomeOverview");
 				UiThread.Call(report, "btnIncDate_Click", null, EventArgs.Empty);
 
 				// a double-click on TOTAL opens nothing, on a network its details
-				DataGridView table = UiThread.Field<GridControl>(report, "gcIncomeOverview").Controls.OfType<DataGridView>().First();
 				foreach (int row in new int[] { 0, 1 })
 				{
-					table.ClearSelection();
-					table.Rows[row].Selected = true;
+					Harness.Select(report, "gcIncomeOverview", row);
 					UiThread.Call(report, "gcIncomeOverview_DoubleClick", null, EventArgs.Empty);
 				}
 				report.Dispose();
@@ -107,7 +102,7 @@ namespace ZalriRix.Tests
 		public void TheHeaderLabelsOpenTheirScreenForTheShownDay()
 		{
 			DateTime day = new DateTime(2026, 3, 14);
-			MainFrm main = H5.Start();
+			MainFrm main = Harness.StartMain();
 			try
 			{
 				var labels = new[]
@@ -135,19 +130,19 @@ namespace ZalriRix.Tests
 					Assert.Equal(day, to.Date);
 				}
 			}
-			finally { H5.Shut(main); }
+			finally { Harness.ShutMain(main); }
 		}
 
 		[Fact]
 		public void ExecutiveSummaryTotalsThePeriodChosen()
 		{
 			DateTime today = DateTime.Today;
-			int cj = H5.Account("CJ");
-			H5.Sales(cj, "CJ", today, "Shop", 10, 2);
-			H5.Sales(cj, "CJ", today.AddDays(-6), "Shop", 20, 3);
-			H5.Sales(cj, "CJ", today.AddDays(-7), "Shop", 30, 5);
-			H5.Sales(cj, "CJ", today.AddDays(-29), "Shop", 40, 7);
-			H5.Sales(cj, "CJ", today.AddDays(-31), "Shop", 50, 11);
+			int cj = Harness.Account("CJ");
+			Harness.Sales(cj, "CJ", today, "Shop", 10, 2);
+			Harness.Sales(cj, "CJ", today.AddDays(-6), "Shop", 20, 3);
+			Harness.Sales(cj, "CJ", today.AddDays(-7), "Shop", 30, 5);
+			Harness.Sales(cj, "CJ", today.AddDays(-29), "Shop", 40, 7);
+			Harness.Sales(cj, "CJ", today.AddDays(-31), "Shop", 50, 11);
 
 			List<string[]> periods = new List<string[]>();
 			UiThread.Run(() =>

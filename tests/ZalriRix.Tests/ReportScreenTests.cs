@@ -20,18 +20,18 @@ namespace ZalriRix.Tests
 	/// J17 the grids' export) over two networks' sales of two days.
 	/// </summary>
 	[Collection("Database")]
-	public class H6ReportScreenTests
+	public class ReportScreenTests
 	{
-		private static readonly DateTime Day = H6.Day, Next = H6.Day.AddDays(1);
+		private static readonly DateTime Day = Harness.Day, Next = Harness.Day.AddDays(1);
 
-		public H6ReportScreenTests()
+		public ReportScreenTests()
 		{
-			H6.Clean();
-			int cj = H6.Account("CJ", "CJ main");
-			int aw = H6.Account("AW", "AW main");
-			H6.Sales(cj, "CJ", Day, "Shop", 100, "10", "Store", 50, "0");
-			H6.Sales(cj, "CJ", Next, "Shop", 100, "5");
-			H6.Sales(aw, "AW", Day, "Books", 200, "30", "Games", 300, "0");
+			Harness.Clean();
+			int cj = Harness.Account("CJ", "CJ main");
+			int aw = Harness.Account("AW", "AW main");
+			Harness.Sales(cj, "CJ", Day, "Shop", 100, "10", "Store", 50, "0");
+			Harness.Sales(cj, "CJ", Next, "Shop", 100, "5");
+			Harness.Sales(aw, "AW", Day, "Books", 200, "30", "Games", 300, "0");
 			new MerchantGroup().addGroupDefinition("Watched");
 			new MerchantGroup().addMerchant("Watched", "CJ", "Shop");
 		}
@@ -42,8 +42,8 @@ namespace ZalriRix.Tests
 			UIController.merchantWatcher.Dispose();
 			MerchantWatcher screen = UIController.merchantWatcher;
 			screen.Show();
-			H6.Control<DateEdit>(screen, "queryDate1").DateTime = Day;
-			H6.Control<DateEdit>(screen, "queryDate2").DateTime = Next;
+			UiThread.Field<DateEdit>(screen, "queryDate1").DateTime = Day;
+			UiThread.Field<DateEdit>(screen, "queryDate2").DateTime = Next;
 			return screen;
 		}
 
@@ -58,26 +58,26 @@ namespace ZalriRix.Tests
 			UiThread.Run(() =>
 			{
 				MerchantWatcher screen = watcher();
-				DataTable overview = H6.Rows(screen, "gcRevenueOverview");
+				DataTable overview = Harness.Rows(screen, "gcRevenueOverview");
 				Assert.Equal(3, overview.Rows.Count);
 				Assert.Equal("TOTAL", overview.Rows[0]["NETWORKNAME"]);
 				Assert.Equal(45m, Convert.ToDecimal(overview.Rows[0]["FINALCOMMISIONTOTAL"]));
 				Assert.Equal(750, Convert.ToInt32(overview.Rows[0]["CLICKTOTAL"]));
 				Assert.Equal("33.33 %", network(overview, "CJ main")["INCOMESHARE"]);
-				Assert.Equal("Sum : 45.00 EUR", H6.Control<Label>(screen, "lblSum").Text);
+				Assert.Equal("Sum : 45.00 EUR", UiThread.Field<Label>(screen, "lblSum").Text);
 
-				System.Drawing.PieChart.PieChartControl pie = H6.Control<System.Drawing.PieChart.PieChartControl>(screen, "m_panelDrawing");
+				System.Drawing.PieChart.PieChartControl pie = UiThread.Field<System.Drawing.PieChart.PieChartControl>(screen, "m_panelDrawing");
 				int cjSlice = Array.IndexOf(pie.Texts, "CJ");
 				Assert.Equal(15m, pie.Values[cjSlice]);
 				Assert.Equal("CJ main" + Environment.NewLine + "15.00 EUR" + Environment.NewLine + "33.33 %", pie.ToolTips[cjSlice]);
 
-				H6.Select(screen, "gcRevenueOverview", overview.Rows.IndexOf(network(overview, "CJ main")));
-				Assert.Equal("CJ main details...", H6.Control<Label>(screen, "lblNetworkName").Text);
-				Assert.Equal(3, H6.Rows(screen, "gcDetailReportDays").Rows.Count);
-				DataTable merchants = H6.Rows(screen, "gcDetailReportTotals");
+				Harness.Select(screen, "gcRevenueOverview", overview.Rows.IndexOf(network(overview, "CJ main")));
+				Assert.Equal("CJ main details...", UiThread.Field<Label>(screen, "lblNetworkName").Text);
+				Assert.Equal(3, Harness.Rows(screen, "gcDetailReportDays").Rows.Count);
+				DataTable merchants = Harness.Rows(screen, "gcDetailReportTotals");
 				Assert.Equal(new[] { "Shop", "Store" }, merchants.Rows.Cast<DataRow>().Select(r => r["MERCHANT"].ToString()));
-				Assert.Equal("250", H6.Control<GridColumn>(screen, "gcTOTCLICK").SummaryItem.SummaryText);
-				Assert.Equal("15.00", H6.Control<GridColumn>(screen, "gcTOTFINALCOMMISION").SummaryItem.SummaryText);
+				Assert.Equal("250", UiThread.Field<GridColumn>(screen, "gcTOTCLICK").SummaryItem.SummaryText);
+				Assert.Equal("15.00", UiThread.Field<GridColumn>(screen, "gcTOTFINALCOMMISION").SummaryItem.SummaryText);
 				screen.Dispose();
 			});
 		}
@@ -88,15 +88,15 @@ namespace ZalriRix.Tests
 			UiThread.Run(() =>
 			{
 				MerchantWatcher screen = watcher();
-				H6.Control<ImageComboBoxEdit>(screen, "cbGroup").EditValue = "Watched";
-				DataTable overview = H6.Rows(screen, "gcRevenueOverview");
+				UiThread.Field<ImageComboBoxEdit>(screen, "cbGroup").EditValue = "Watched";
+				DataTable overview = Harness.Rows(screen, "gcRevenueOverview");
 				Assert.Equal(2, overview.Rows.Count);
 				// the TOTAL row sums the rows below it: the group's clicks, not every merchant's
 				Assert.Equal(15m, Convert.ToDecimal(overview.Rows[0]["FINALCOMMISIONTOTAL"]));
 				Assert.Equal(200, Convert.ToInt32(overview.Rows[0]["CLICKTOTAL"]));
 				Assert.Equal(7.5, Convert.ToDouble(overview.Rows[0]["EPC"]), 6);
-				H6.Select(screen, "gcRevenueOverview", 1);
-				Assert.Single(H6.Rows(screen, "gcDetailReportTotals").Rows);
+				Harness.Select(screen, "gcRevenueOverview", 1);
+				Assert.Single(Harness.Rows(screen, "gcDetailReportTotals").Rows);
 				screen.Dispose();
 			});
 		}
@@ -108,13 +108,13 @@ namespace ZalriRix.Tests
 			{
 				foreach (Form report in new Form[] { UIController.topMerchantsReport, UIController.poorMerchantsReport })
 				{
-					H6.Control<DateEdit>(report, "queryDate1").DateTime = Day;
-					H6.Control<DateEdit>(report, "queryDate2").DateTime = Next;
+					UiThread.Field<DateEdit>(report, "queryDate1").DateTime = Day;
+					UiThread.Field<DateEdit>(report, "queryDate2").DateTime = Next;
 				}
-				DataTable top = H6.Rows(UIController.topMerchantsReport, "gcTopMerchants");
+				DataTable top = Harness.Rows(UIController.topMerchantsReport, "gcTopMerchants");
 				Assert.Equal(new[] { "Books", "Shop" }, top.Rows.Cast<DataRow>().Select(r => r["MERCHANT"].ToString()));
 				Assert.Equal(15m, Convert.ToDecimal(top.Rows[1]["FINALCOMMISION"]));
-				DataTable poor = H6.Rows(UIController.poorMerchantsReport, "gcPoorMerchants");
+				DataTable poor = Harness.Rows(UIController.poorMerchantsReport, "gcPoorMerchants");
 				Assert.Equal(new[] { "Games", "Store" }, poor.Rows.Cast<DataRow>().Select(r => r["MERCHANT"].ToString()));
 			});
 		}
@@ -126,19 +126,19 @@ namespace ZalriRix.Tests
 			List<string> shown = UiThread.Run(() =>
 			{
 				MerchantWatcher screen = watcher();
-				DataTable overview = H6.Rows(screen, "gcRevenueOverview");
-				H6.Select(screen, "gcRevenueOverview", overview.Rows.IndexOf(network(overview, "CJ main")));
+				DataTable overview = Harness.Rows(screen, "gcRevenueOverview");
+				Harness.Select(screen, "gcRevenueOverview", overview.Rows.IndexOf(network(overview, "CJ main")));
 				UiThread.Call(screen, "gcRevenueOverview_DoubleClick", null, EventArgs.Empty);
-				H6.Select(screen, "gcDetailReportTotals", 0);
+				Harness.Select(screen, "gcDetailReportTotals", 0);
 				UiThread.Call(screen, "gcDetailReportTotals_DoubleClick", null, EventArgs.Empty);
 				screen.Dispose();
 			}, (dialog, text) =>
 			{
 				string grid = dialog is NetworkDetails ? "gcNetworkDetails" : "gcMerchantDetails";
-				DataTable days = H6.Rows(dialog, grid);
+				DataTable days = Harness.Rows(dialog, grid);
 				seen.Add(days.Rows.Count + " " + Convert.ToDouble(days.Rows[0]["EPC"]).ToString("0.00"));
-				H6.Control<DateEdit>(dialog, "queryDate2").DateTime = Day;
-				seen.Add(H6.Rows(dialog, grid).Rows.Count.ToString());
+				UiThread.Field<DateEdit>(dialog, "queryDate2").DateTime = Day;
+				seen.Add(Harness.Rows(dialog, grid).Rows.Count.ToString());
 				return DialogResult.Cancel;
 			});
 			Assert.Equal(2, shown.Count);
@@ -151,27 +151,30 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void ExportToXlsWritesTheGridsRows()
 		{
-			string written = null, opener = H6.FakeOpener();
-			UiThread.Run(() =>
+			using (Harness.Opener opener = new Harness.Opener())
 			{
-				TopMerchantsReport report = UIController.topMerchantsReport;
-				report.Show();
-				H6.Control<DateEdit>(report, "queryDate1").DateTime = Day;
-				GridControl grid = H6.Control<GridControl>(report, "gcTopMerchants");
-				string folder = Path.Combine(Application.StartupPath, "Temp");
-				DateTime before = DateTime.Now.AddSeconds(-1);
-				UiThread.Pump(300);
-				// a right click on the grid, then a click on the menu's first item
-				Point at = grid.PointToScreen(new Point(40, 40));
-				System.Diagnostics.Process.Start("xdotool", string.Format("sleep 0.3 mousemove {0} {1} click 3 sleep 0.7 mousemove {2} {3} click 1", at.X, at.Y, at.X + 15, at.Y + 8));
-				UiThread.Pump(2500);
-				written = Directory.GetFiles(folder, "*.xls").Select(f => new FileInfo(f)).Where(f => f.LastWriteTime >= before).Single().FullName;
-				report.Hide();
-			});
-			string sheet = File.ReadAllText(written);
-			Assert.True(sheet.IndexOf("Books") > 0 && sheet.IndexOf("Books") < sheet.IndexOf("Shop"), sheet);
-			Assert.Contains(">45.00<", sheet); // the footer's commission total
-			Assert.Equal(written, H6.Opened(opener));
+				string written = null;
+				UiThread.Run(() =>
+				{
+					TopMerchantsReport report = UIController.topMerchantsReport;
+					report.Show();
+					report.reportDate = Day;
+					GridControl grid = UiThread.Field<GridControl>(report, "gcTopMerchants");
+					string folder = Path.Combine(Application.StartupPath, "Temp");
+					DateTime before = DateTime.Now.AddSeconds(-1);
+					UiThread.Pump(300);
+					// a right click on the grid, then a click on the menu's first item
+					Point at = grid.PointToScreen(new Point(40, 40));
+					System.Diagnostics.Process.Start("xdotool", string.Format("sleep 0.3 mousemove {0} {1} click 3 sleep 0.7 mousemove {2} {3} click 1", at.X, at.Y, at.X + 15, at.Y + 8));
+					UiThread.Pump(2500);
+					written = Directory.GetFiles(folder, "*.xls").Select(f => new FileInfo(f)).Where(f => f.LastWriteTime >= before).Single().FullName;
+					report.Hide();
+				});
+				string sheet = File.ReadAllText(written);
+				Assert.True(sheet.IndexOf("Books") > 0 && sheet.IndexOf("Books") < sheet.IndexOf("Shop"), sheet);
+				Assert.Contains(">40.00<", sheet); // the footer's commission total
+				Assert.Equal(written, opener.Opened(1).Single());
+			}
 		}
 	}
 }

@@ -1,8 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Xunit;
@@ -20,49 +17,22 @@ namespace ZalriRix.Tests
 	/// stubs/webstub playing the networks and the rate page from its example data.
 	/// </summary>
 	[Collection("Database")]
-	public class RetrievalTests : IDisposable
+	public class DataRetrievalTests : IDisposable
 	{
-		private readonly Process stub;
-		private readonly IWebProxy proxy = WebRequest.DefaultWebProxy;
+		private readonly IDisposable stub;
 
-		public RetrievalTests()
+		public DataRetrievalTests()
 		{
-			foreach (string table in new string[] { "NETWORKCOMMISION", "REGISTEREDNETWORK", "CURRENCYTABLE", "SETTINGS" })
-				DatabasePool.dataPool.execSQL("DELETE FROM " + table);
-			Settings.defaultCurrency = "EUR";
-			Settings.RevenueNotificationState = RevenueNotificationState.OFF;
+			Harness.Clean();
+			// the status bar's panels, which MainFrm_Load hands to UIController
 			UIController.UserMessageBoard = new StatusBarPanel();
 			UIController.ActivityStatusPanel = new StatusBarPanel();
-
-			string root = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "stubs/webstub/webstub.py")))
-			{
-				Assert.True(root.Length > 1, "stubs/webstub is not in a folder above the tests");
-				root = Path.GetDirectoryName(root.TrimEnd('/'));
-			}
-			ProcessStartInfo start = new ProcessStartInfo("python3", "stubs/webstub/webstub.py 0 stubs/webstub/example");
-			start.WorkingDirectory = root;
-			start.UseShellExecute = false;
-			start.RedirectStandardOutput = true;
-			start.RedirectStandardError = true;
-			stub = Process.Start(start);
-			stub.ErrorDataReceived += (sender, e) => { };
-			stub.BeginErrorReadLine();
-			string line = stub.StandardOutput.ReadLine(); // "webstub listening on 127.0.0.1:PORT"
-			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + line.Substring(line.LastIndexOf(':') + 1));
+			stub = Harness.WebStub("stubs/webstub/example");
 		}
 
 		public void Dispose()
 		{
-			stub.Kill();
-			stub.WaitForExit();
-			WebRequest.DefaultWebProxy = proxy;
-		}
-
-		private static int addAccount(string netId, string user, string password, string currency, string site)
-		{
-			Assert.True(new Network().addToRegisteredNetworkList(netId, netId, user, password, currency, site));
-			return Convert.ToInt32(DatabasePool.dataPool.selectSQL("SELECT MAX(RNCODE) AS RNCODE FROM REGISTEREDNETWORK").Tables[0].Rows[0]["RNCODE"]);
+			stub.Dispose();
 		}
 
 		/// <summary>
@@ -108,8 +78,8 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void TheDataRetrieverStoresTwoNetworksDaysInTheReportingCurrency()
 		{
-			int aw = addAccount("AW", "aw_user", "aw_pass", "GBP", "");
-			int cj = addAccount("CJ", "cj_user", "cj_pass", "USD", "");
+			int aw = Harness.Account("AW", null, "aw_user", "aw_pass", "GBP");
+			int cj = Harness.Account("CJ", null, "cj_user", "cj_pass", "USD");
 
 			retrieve(DateTime.Today.AddDays(-1), DateTime.Today);
 
@@ -133,8 +103,8 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void AFailedSignInStoresNothing()
 		{
-			int signedIn = addAccount("TD", "td_user", "td_pass", "EUR", "My Blog");
-			int refused = addAccount("TD", "td_user", "wrong", "EUR", "My Blog");
+			int signedIn = Harness.Account("TD", null, "td_user", "td_pass", "EUR", "My Blog");
+			int refused = Harness.Account("TD", null, "td_user", "wrong", "EUR", "My Blog");
 
 			retrieve(DateTime.Today, DateTime.Today);
 
@@ -147,7 +117,7 @@ namespace ZalriRix.Tests
 		{
 			// the example rates file has no rate two days back, so the rate page answers 404
 			DateTime day = DateTime.Today.AddDays(-2);
-			int aw = addAccount("AW", "aw_user", "aw_pass", "GBP", "");
+			int aw = Harness.Account("AW", null, "aw_user", "aw_pass", "GBP");
 			new Currency().saveCurrency(day.AddDays(-3), "GBP", "EUR", 1.10);
 
 			retrieve(day, day);

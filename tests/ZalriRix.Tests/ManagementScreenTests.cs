@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -18,25 +17,18 @@ namespace ZalriRix.Tests
 	/// J14 Options.
 	/// </summary>
 	[Collection("Database")]
-	public class H6ManagementTests
+	public class ManagementScreenTests
 	{
-		private static readonly DateTime Day = H6.Day, Next = H6.Day.AddDays(1);
+		private static readonly DateTime Day = Harness.Day, Next = Harness.Day.AddDays(1);
 
-		public H6ManagementTests()
+		public ManagementScreenTests()
 		{
-			H6.Clean();
+			Harness.Clean();
 		}
 
 		private static void click(Form form, string handler)
 		{
 			UiThread.Call(form, handler, null, EventArgs.Empty);
-		}
-
-		/// <summary>Types the text into an InputBox and presses its OK button.</summary>
-		private static DialogResult type(Form inputBox, string text)
-		{
-			H6.Control<TextEdit>(inputBox, "eText").Text = text;
-			return DialogResult.OK;
 		}
 
 		[Fact]
@@ -49,16 +41,16 @@ namespace ZalriRix.Tests
 				RegisteredNetworkList list = UIController.registeredNetworkList;
 				list.Show();
 				click(list, "btnAdd_Click");
-				afterAdd = H6.Rows(list, "gcRegisteredNetworkList").Copy();
-				H6.Select(list, "gcRegisteredNetworkList", 0);
+				afterAdd = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
+				Harness.Select(list, "gcRegisteredNetworkList", 0);
 				click(list, "btnModify_Click");
-				afterModify = H6.Rows(list, "gcRegisteredNetworkList").Copy();
-				H6.Sales(Convert.ToInt32(afterAdd.Rows[0]["RNCODE"]), "AW", Day, "Books", 10, "1");
+				afterModify = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
+				Harness.Sales(Convert.ToInt32(afterAdd.Rows[0]["RNCODE"]), "AW", Day, "Books", 10, "1");
 				click(list, "btnDelete_Click");
-				afterRefusal = H6.Rows(list, "gcRegisteredNetworkList").Copy();
+				afterRefusal = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
 				new NetworkCommision().truncateTable();
 				click(list, "btnDelete_Click");
-				afterDelete = H6.Rows(list, "gcRegisteredNetworkList").Copy();
+				afterDelete = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
 				list.Dispose();
 			}, (dialog, text) =>
 			{
@@ -66,16 +58,16 @@ namespace ZalriRix.Tests
 					return DialogResult.OK;
 				if (UiThread.Field<int>(dialog, "rnCode") == -1)
 				{
-					H6.Control<ImageComboBoxEdit>(dialog, "cbNetwork").EditValue = "AW";
-					H6.Control<TextEdit>(dialog, "eNetworkName").Text = "My AW";
-					H6.Control<TextEdit>(dialog, "eUserName").Text = "aw_user";
-					H6.Control<TextEdit>(dialog, "ePassword").Text = "aw_pass";
+					UiThread.Field<ImageComboBoxEdit>(dialog, "cbNetwork").EditValue = "AW";
+					UiThread.Field<TextEdit>(dialog, "eNetworkName").Text = "My AW";
+					UiThread.Field<TextEdit>(dialog, "eUserName").Text = "aw_user";
+					UiThread.Field<TextEdit>(dialog, "ePassword").Text = "aw_pass";
 				}
 				else
 				{
-					loadedPassword = H6.Control<TextEdit>(dialog, "ePassword").Text;
-					H6.Control<TextEdit>(dialog, "eNetworkName").Text = "Old AW";
-					H6.Control<CheckEdit>(dialog, "cbActive").Checked = false;
+					loadedPassword = UiThread.Field<TextEdit>(dialog, "ePassword").Text;
+					UiThread.Field<TextEdit>(dialog, "eNetworkName").Text = "Old AW";
+					UiThread.Field<CheckEdit>(dialog, "cbActive").Checked = false;
 				}
 				click(dialog, "OKBtn_Click");
 				return DialogResult.OK;
@@ -93,8 +85,8 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void AGroupIsNamedAndGetsAndLosesMembers()
 		{
-			int cj = H6.Account("CJ", "CJ main");
-			H6.Sales(cj, "CJ", Day, "Shop", 10, "1", "Store", 20, "0");
+			int cj = Harness.Account("CJ", "CJ main");
+			Harness.Sales(cj, "CJ", Day, "Shop", 10, "1", "Store", 20, "0");
 			string name = new string('g', 49) + "-cut here";
 			var available = new List<string>();
 			List<string> shown = UiThread.Run(() =>
@@ -102,25 +94,25 @@ namespace ZalriRix.Tests
 				GroupDefinition screen = UIController.groupDefinition;
 				screen.Show();
 				click(screen, "btnAddGroup_Click");
-				Assert.Equal(name.Substring(0, 50), H6.Control<ListBoxControl>(screen, "lbGroups").SelectedItem);
-				Assert.Contains(name.Substring(0, 50), H6.Control<ImageComboBoxEdit>(UIController.merchantWatcher, "cbGroup").Items.Cast<object>().Select(i => i.ToString()));
+				Assert.Equal(name.Substring(0, 50), UiThread.Field<ListBoxControl>(screen, "lbGroups").SelectedItem);
+				Assert.Contains(name.Substring(0, 50), UiThread.Field<ImageComboBoxEdit>(UIController.merchantWatcher, "cbGroup").Items.Cast<object>().Select(i => i.ToString()));
 
-				H6.Control<ImageComboBoxEdit>(screen, "cbNetwork").EditValue = "CJ";
-				ListBoxControl merchants = H6.Control<ListBoxControl>(screen, "lbAvailableMerchants");
+				UiThread.Field<ImageComboBoxEdit>(screen, "cbNetwork").EditValue = "CJ";
+				ListBoxControl merchants = UiThread.Field<ListBoxControl>(screen, "lbAvailableMerchants");
 				available.Add(string.Join(",", merchants.Items.Cast<object>()));
 				merchants.SelectedIndex = 1;
 				click(screen, "btnAddMerchant_Click");
 				available.Add(string.Join(",", merchants.Items.Cast<object>()));
-				DataTable members = H6.Rows(screen, "gcRegisteredGroupMerchants");
+				DataTable members = Harness.Rows(screen, "gcRegisteredGroupMerchants");
 				available.Add(members.Rows[0]["NETWORKNAME"] + " " + members.Rows[0]["MERCHANT"]);
-				H6.Select(screen, "gcRegisteredGroupMerchants", 0);
+				Harness.Select(screen, "gcRegisteredGroupMerchants", 0);
 				click(screen, "btnRemoveMerchant_Click");
-				available.Add(string.Join(",", merchants.Items.Cast<object>()) + " " + H6.Rows(screen, "gcRegisteredGroupMerchants").Rows.Count);
+				available.Add(string.Join(",", merchants.Items.Cast<object>()) + " " + Harness.Rows(screen, "gcRegisteredGroupMerchants").Rows.Count);
 
 				click(screen, "btnDeleteSelected_Click");
-				Assert.Empty(H6.Control<ListBoxControl>(screen, "lbGroups").Items);
+				Assert.Empty(UiThread.Field<ListBoxControl>(screen, "lbGroups").Items);
 				screen.Dispose();
-			}, (dialog, text) => dialog is InputBox ? type(dialog, name) : DialogResult.Yes);
+			}, (dialog, text) => dialog is InputBox ? Harness.Type(dialog, name) : DialogResult.Yes);
 			Assert.Equal(new[] { "Shop,Store", "Shop", "ClickJunction Store", "Shop,Store 0" }, available);
 			Assert.Empty(new MerchantGroup().getGroupDefinitionList().Rows);
 		}
@@ -128,28 +120,28 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void DatabaseManagementDeletesOnlyAfterYes()
 		{
-			int cj = H6.Account("CJ", "CJ main");
-			int aw = H6.Account("AW", "AW main");
-			H6.Sales(cj, "CJ", Day, "Shop", 10, "1");
-			H6.Sales(cj, "CJ", Next, "Shop", 10, "1");
-			H6.Sales(aw, "AW", Day, "Books", 10, "1");
-			H6.Sales(aw, "AW", Next, "Books", 10, "1");
+			int cj = Harness.Account("CJ", "CJ main");
+			int aw = Harness.Account("AW", "AW main");
+			Harness.Sales(cj, "CJ", Day, "Shop", 10, "1");
+			Harness.Sales(cj, "CJ", Next, "Shop", 10, "1");
+			Harness.Sales(aw, "AW", Day, "Books", 10, "1");
+			Harness.Sales(aw, "AW", Next, "Books", 10, "1");
 			Queue<DialogResult> confirm = new Queue<DialogResult>(new[] { DialogResult.No, DialogResult.Yes, DialogResult.Yes, DialogResult.Yes });
 			var counts = new List<int>();
 			List<string> shown = UiThread.Run(() =>
 			{
-				H6.Control<DateEdit>(UIController.databaseManagement, "queryDate").DateTime = Next;
+				UiThread.Field<DateEdit>(UIController.databaseManagement, "queryDate").DateTime = Next;
 				click(UIController.databaseManagement, "btnDeleteOldData_Click");
-				counts.Add(H6.Count(""));
+				counts.Add(Harness.Count(""));
 				click(UIController.databaseManagement, "btnDeleteOldData_Click");
-				counts.Add(H6.Count(""));
+				counts.Add(Harness.Count(""));
 				UIController.databaseManagement.Dispose();
-				H6.Control<ImageComboBoxEdit>(UIController.databaseManagement, "cbNetwork").EditValue = cj.ToString();
+				UiThread.Field<ImageComboBoxEdit>(UIController.databaseManagement, "cbNetwork").EditValue = cj.ToString();
 				click(UIController.databaseManagement, "btnDeleteNetworkData_Click");
-				counts.Add(H6.Count("WHERE RNCODE=" + aw));
+				counts.Add(Harness.Count("WHERE RNCODE=" + aw));
 				UIController.databaseManagement.Dispose();
 				click(UIController.databaseManagement, "btnReset_Click");
-				counts.Add(H6.Count(""));
+				counts.Add(Harness.Count(""));
 			}, (dialog, text) => text.StartsWith("Confirm") ? confirm.Dequeue() : DialogResult.OK);
 			Assert.Equal(new[] { 4, 2, 1, 0 }, counts);
 			Assert.Contains("records before " + Next.ToShortDateString(), shown[1]);
@@ -159,8 +151,8 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void OptionsChangeTheCurrencyOnlyAfterYesAndSaveNotificationAndFrequency()
 		{
-			int cj = H6.Account("CJ", "CJ main");
-			H6.Sales(cj, "CJ", Day, "Shop", 10, "1");
+			int cj = Harness.Account("CJ", "CJ main");
+			Harness.Sales(cj, "CJ", Day, "Shop", 10, "1");
 			Queue<DialogResult> confirm = new Queue<DialogResult>(new[] { DialogResult.No, DialogResult.Yes });
 			var kept = new List<string>();
 			UiThread.Run(() =>
@@ -169,12 +161,12 @@ namespace ZalriRix.Tests
 				{
 					OptionsForm options = UIController.optionsForm;
 					options.Show();
-					H6.Control<ImageComboBoxEdit>(options, "cbCurrency").EditValue = "USD";
-					H6.Control<CheckEdit>(options, "cbRevenueNotification").Checked = true;
-					H6.Control<RadioGroup>(options, "rgNotification").EditValue = 2;
-					H6.Control<ImageComboBoxEdit>(options, "cbDataRetrieveFrequency").EditValue = 60;
+					UiThread.Field<ImageComboBoxEdit>(options, "cbCurrency").EditValue = "USD";
+					UiThread.Field<CheckEdit>(options, "cbRevenueNotification").Checked = true;
+					UiThread.Field<RadioGroup>(options, "rgNotification").EditValue = 2;
+					UiThread.Field<ImageComboBoxEdit>(options, "cbDataRetrieveFrequency").EditValue = 60;
 					click(options, "OKBtn_Click");
-					kept.Add(Settings.defaultCurrency + " " + H6.Count(""));
+					kept.Add(Settings.defaultCurrency + " " + Harness.Count(""));
 				}
 			}, (dialog, text) => confirm.Dequeue());
 			Assert.Equal(new[] { "EUR 1", "USD 0" }, kept);
@@ -185,29 +177,23 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void TheTestButtonSendsAMail()
 		{
-			var received = new List<string>();
 			int port;
-			Process receiver = H6.MailReceiver(received, out port);
-			try
+			using (Harness.Server receiver = Harness.MailReceiver(out port))
 			{
 				List<string> shown = UiThread.Run(() =>
 				{
 					OptionsForm options = UIController.optionsForm;
 					options.Show();
-					H6.Control<CheckEdit>(options, "cbActivateMailer").Checked = true;
-					H6.Control<TextEdit>(options, "eSMTPServer").Text = "127.0.0.1";
-					H6.Control<TextEdit>(options, "eSMTPPort").Text = port.ToString();
-					H6.Control<TextEdit>(options, "eMailFromAddress").Text = "me@example.com";
+					UiThread.Field<CheckEdit>(options, "cbActivateMailer").Checked = true;
+					UiThread.Field<TextEdit>(options, "eSMTPServer").Text = "127.0.0.1";
+					UiThread.Field<TextEdit>(options, "eSMTPPort").Text = port.ToString();
+					UiThread.Field<TextEdit>(options, "eMailFromAddress").Text = "me@example.com";
 					click(options, "btnTest_Click");
 					options.Close();
 				}, (dialog, text) => DialogResult.OK);
 				Assert.Contains("Test mail send succesfully!", Assert.Single(shown));
-				Assert.True(H6.Received(received, "Subject: Zalririx Test Mail"), string.Join("\n", received));
-				Assert.Contains(received, line => line.Contains("To: <me@example.com>"));
-			}
-			finally
-			{
-				H6.Stop(receiver);
+				Assert.NotNull(receiver.Printed("Subject: Zalririx Test Mail"));
+				Assert.Contains(receiver.Lines, line => line.Contains("To: <me@example.com>"));
 			}
 		}
 
@@ -220,14 +206,14 @@ namespace ZalriRix.Tests
 			{
 				OptionsForm options = UIController.optionsForm;
 				options.Show();
-				TabControl pages = H6.Control<TabControl>(options, "TCSettings");
-				pages.SelectedTab = H6.Control<TabPage>(options, "PagePasword");
-				H6.Control<TextEdit>(options, "eUserPassword1").Text = "s3cret";
-				H6.Control<TextEdit>(options, "eUserPassword2").Text = "s3creT";
+				TabControl pages = UiThread.Field<TabControl>(options, "TCSettings");
+				pages.SelectedTab = UiThread.Field<TabPage>(options, "PagePasword");
+				UiThread.Field<TextEdit>(options, "eUserPassword1").Text = "s3cret";
+				UiThread.Field<TextEdit>(options, "eUserPassword2").Text = "s3creT";
 				click(options, "btnEnablePassword_Click");
 				active.Add(Settings.PasswordProtectionIsActive);
-				H6.Control<TextEdit>(options, "eUserPassword2").Text = "s3cret";
-				H6.Control<CheckEdit>(options, "cbAutoLockApplication").Checked = true;
+				UiThread.Field<TextEdit>(options, "eUserPassword2").Text = "s3cret";
+				UiThread.Field<CheckEdit>(options, "cbAutoLockApplication").Checked = true;
 				click(options, "btnEnablePassword_Click");
 				active.Add(Settings.AutoLockGUI);
 				click(options, "btnDisablePassword_Click");
@@ -235,7 +221,7 @@ namespace ZalriRix.Tests
 				click(options, "btnDisablePassword_Click");
 				active.Add(Settings.PasswordProtectionIsActive);
 				options.Close();
-			}, (dialog, text) => dialog is InputBox ? type(dialog, typed.Dequeue()) : DialogResult.OK);
+			}, (dialog, text) => dialog is InputBox ? Harness.Type(dialog, typed.Dequeue()) : DialogResult.OK);
 			Assert.Equal(new[] { false, true, true, false }, active);
 			Assert.Contains("Passwords do not match", shown[0]);
 			Assert.Contains("Password is wrong.", shown[2]);

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 using ZalriRix.BusinessLogic;
@@ -15,143 +13,15 @@ using ZalriRix.UI.UICClass;
 namespace ZalriRix.Tests
 {
 	/// <summary>
-	/// Data and the main window for the start, tray, screen switching, summary and help tests (H5*).
+	/// The main window: J1 the start, J2 the start-up migration, J3 the single instance, J4 the
+	/// tray, J5 switching screens.
 	/// </summary>
-	internal static class H5
-	{
-		public static void Clean()
-		{
-			foreach (string table in new string[] { "NETWORKCOMMISION", "MERCHANTGROUP", "GROUPDEFINITION", "REGISTEREDNETWORK", "CURRENCYTABLE", "SETTINGS" })
-				DatabasePool.dataPool.execSQL("DELETE FROM " + table);
-			Settings.defaultCurrency = "EUR";
-			Settings.RevenueNotificationState = RevenueNotificationState.OFF;
-			// the start flags and lock state are the process's own, as in one run of the program
-			foreach (string flag in new string[] { "showInSystemTray", "callerIsUpdate" })
-				typeof(MainFrm).GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-			CommonResource.ApplicationIsLocked = false;
-		}
-
-		public static int Account(string netId)
-		{
-			new Network().addToRegisteredNetworkList(netId, netId + " account", "user", "secret", "EUR", "");
-			return Convert.ToInt32(DatabasePool.dataPool.selectSQL("SELECT MAX(RNCODE) AS RNCODE FROM REGISTEREDNETWORK").Tables[0].Rows[0]["RNCODE"]);
-		}
-
-		/// <summary>Stores a day's merchant, clicks, commission rows as a retrieval does (rate 1).</summary>
-		public static void Sales(int rnCode, string netId, DateTime day, params object[] merchantClickCommision)
-		{
-			DataTable table = new DataTable();
-			foreach (string column in new string[] { "MERCHANT", "CLICK", "COMMISION" })
-				table.Columns.Add(column);
-			for (int i = 0; i < merchantClickCommision.Length; i += 3)
-				table.Rows.Add(merchantClickCommision[i], merchantClickCommision[i + 1], merchantClickCommision[i + 2]);
-			new NetworkCommision().saveNetworkCommisionTable(rnCode, netId, "EUR", 1, day, table);
-		}
-
-		/// <summary>
-		/// Runs MainFrm.Main as a start of the program does. Once the window has loaded and no dialog
-		/// is open, look runs inside the program's message loop; then the window is shut down as
-		/// Windows does at session end (WM_USER 100).
-		/// </summary>
-		public static List<string> RunMain(string[] args, Action<MainFrm> look, Func<Form, string, DialogResult> answer = null)
-		{
-			return UiThread.Run(() =>
-			{
-				Form before = UIController.ApplicationMainForm;
-				int quiet = 0;
-				DateTime limit = DateTime.Now.AddSeconds(30);
-				Timer watcher = new Timer();
-				watcher.Interval = 150;
-				watcher.Tick += (sender, e) =>
-				{
-					MainFrm main = UIController.ApplicationMainForm as MainFrm;
-					bool loaded = main != null && main != before && UiThread.Field<JobSchedule>(main, "jobSchedule") != null
-						&& !Application.OpenForms.Cast<Form>().Any(form => form.Modal && form.Visible);
-					quiet = loaded ? quiet + 1 : 0;
-					if (quiet < 2 && DateTime.Now < limit)
-						return;
-					watcher.Stop();
-					main = Application.OpenForms.OfType<MainFrm>().Last();
-					if (quiet < 2)
-						Win32.SendMessage((int)main.Handle, Win32.WM_USER, 100, 0);
-					Assert.True(quiet >= 2, "the main window did not finish loading");
-					StopTimers(main);
-					try { look(main); }
-					finally { Win32.SendMessage((int)main.Handle, Win32.WM_USER, 100, 0); }
-				};
-				watcher.Start();
-				try { UiThread.Call(typeof(MainFrm), "Main", (object)args); }
-				finally { watcher.Dispose(); }
-			}, answer);
-		}
-
-		/// <summary>A loaded main window, as MainFrm_Load leaves it, with its scheduler stopped.</summary>
-		public static MainFrm Start()
-		{
-			MainFrm main = null;
-			UiThread.Run(() => { main = new MainFrm(); main.Show(); StopTimers(main); });
-			return main;
-		}
-
-		public static void Shut(MainFrm main)
-		{
-			if (!main.IsDisposed)
-				UiThread.Run(() => { Win32.SendMessage((int)main.Handle, Win32.WM_USER, 100, 0); main.Dispose(); });
-			CommonResource.ApplicationIsLocked = false;
-		}
-
-		private static void StopTimers(MainFrm main)
-		{
-			JobSchedule jobs = UiThread.Field<JobSchedule>(main, "jobSchedule");
-			UiThread.Field<Timer>(jobs, "dataRetrieverTimer").Stop();
-			UiThread.Field<Timer>(jobs, "systemJobsTimer").Stop();
-		}
-
-		/// <summary>
-		/// Xvfb runs no window manager to carry out a minimise: this marks the form's frame hidden
-		/// (_NET_WM_STATE_HIDDEN) and takes the mark off again, as a window manager does.
-		/// </summary>
-		public static void MinimiseAsAWindowManager(Form form)
-		{
-			IntPtr display = XOpenDisplay(IntPtr.Zero), root, frame, children;
-			int count;
-			XQueryTree(display, form.Handle, out root, out frame, out children, out count);
-			IntPtr hidden = XInternAtom(display, "_NET_WM_STATE_HIDDEN", false);
-			IntPtr state = XInternAtom(display, "_NET_WM_STATE", false);
-			XChangeProperty(display, frame, state, (IntPtr)4, 32, 0, ref hidden, 1);
-			XFlush(display);
-			UiThread.Pump(500);
-			XDeleteProperty(display, frame, state);
-			XCloseDisplay(display);
-			UiThread.Pump(200);
-		}
-
-		[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
-		[DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
-		[DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
-		[DllImport("libX11.so.6")] static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
-		[DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
-		[DllImport("libX11.so.6")] static extern int XDeleteProperty(IntPtr display, IntPtr window, IntPtr property);
-		[DllImport("libX11.so.6")] static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, ref IntPtr data, int count);
-
-		/// <summary>Answers an InputBox with the text, anything else with OK.</summary>
-		public static Func<Form, string, DialogResult> Type(string text)
-		{
-			return (form, shown) =>
-			{
-				if (form is InputBox)
-					form.Controls.OfType<TextBox>().First().Text = text;
-				return DialogResult.OK;
-			};
-		}
-	}
-
 	[Collection("Database")]
-	public class H5MainWindowTests
+	public class MainWindowTests
 	{
-		public H5MainWindowTests()
+		public MainWindowTests()
 		{
-			H5.Clean();
+			Harness.Clean();
 		}
 
 		[Fact]
@@ -159,7 +29,7 @@ namespace ZalriRix.Tests
 		{
 			bool visible = false, trayIcon = false, summary = false, executive = false;
 			string[] menus = null;
-			List<string> shown = H5.RunMain(new string[0], main =>
+			List<string> shown = Harness.RunMain(new string[0], main =>
 			{
 				visible = main.Visible;
 				trayIcon = UiThread.Field<NotifyIcon>(main, "AffxNotifyIcon").Visible;
@@ -185,7 +55,7 @@ namespace ZalriRix.Tests
 			try
 			{
 				bool visible = true;
-				List<string> shown = H5.RunMain(new string[] { "-ST", "-updated" }, main => visible = main.Visible);
+				List<string> shown = Harness.RunMain(new string[] { "-ST", "-updated" }, main => visible = main.Visible);
 
 				Assert.Empty(shown);
 				Assert.False(visible);
@@ -202,7 +72,7 @@ namespace ZalriRix.Tests
 			bool visible = true;
 			int asked = 0;
 			// the prompt is left open for a while, as a user takes time to answer it
-			List<string> shown = H5.RunMain(new string[0], main => visible = main.Visible,
+			List<string> shown = Harness.RunMain(new string[0], main => visible = main.Visible,
 				(form, text) => ++asked < 8 ? DialogResult.None : DialogResult.Cancel);
 
 			Assert.Contains("Enter your password to unlock application.", shown.Distinct().Single());
@@ -230,7 +100,7 @@ namespace ZalriRix.Tests
 		{
 			bool hidden = false, shownAgain = false;
 			int windows = 0;
-			H5.RunMain(new string[] { "-st" }, main =>
+			Harness.RunMain(new string[] { "-st" }, main =>
 			{
 				hidden = !main.Visible;
 				UiThread.Call(typeof(MainFrm), "Main", (object)new string[0]);
@@ -252,7 +122,7 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void TheTrayHidesLocksAndAsksThePasswordToShow()
 		{
-			MainFrm main = H5.Start();
+			MainFrm main = Harness.StartMain();
 			try
 			{
 				string[] visibleMenu = null, hiddenMenu = null, lockedMenu = null;
@@ -267,7 +137,7 @@ namespace ZalriRix.Tests
 					Settings.AutoLockGUI = true;
 					UiThread.Call(main, "niShowForm", null, EventArgs.Empty);
 					main.WindowState = FormWindowState.Minimized;
-					H5.MinimiseAsAWindowManager(main);
+					Harness.MinimiseAsAWindowManager(main);
 					minimiseHides = !main.Visible && CommonResource.ApplicationIsLocked;
 					lockedMenu = trayMenu(main);
 				});
@@ -277,12 +147,12 @@ namespace ZalriRix.Tests
 				Assert.True(minimiseHides, "minimising hides and locks");
 				Assert.Equal(new string[] { "Unlock", "Show", "Options", "Exit" }, lockedMenu);
 
-				List<string> shown = UiThread.Run(() => UiThread.Call(main, "niShowForm", null, EventArgs.Empty), H5.Type("wrong"));
+				List<string> shown = UiThread.Run(() => UiThread.Call(main, "niShowForm", null, EventArgs.Empty), (form, text) => form is InputBox ? Harness.Type(form, "wrong") : DialogResult.OK);
 				Assert.Contains("Password is wrong.", shown[1]);
 				Assert.False(main.Visible, "a wrong password keeps it hidden");
 				Assert.True(CommonResource.ApplicationIsLocked);
 
-				shown = UiThread.Run(() => UiThread.Call(main, "niShowForm", null, EventArgs.Empty), H5.Type("secret"));
+				shown = UiThread.Run(() => UiThread.Call(main, "niShowForm", null, EventArgs.Empty), (form, text) => form is InputBox ? Harness.Type(form, "secret") : DialogResult.OK);
 				Assert.Single(shown);
 				Assert.True(main.Visible, "the password shows it");
 				Assert.False(CommonResource.ApplicationIsLocked);
@@ -302,13 +172,13 @@ namespace ZalriRix.Tests
 				Assert.True(lockedByMenu, "Lock locks");
 				Assert.True(main.IsDisposed, "Exit ends the program");
 			}
-			finally { H5.Shut(main); }
+			finally { Harness.ShutMain(main); }
 		}
 
 		[Fact]
 		public void TheLeftButtonsAndReportsMenuShowTheirScreenAndHighlightIt()
 		{
-			MainFrm main = H5.Start();
+			MainFrm main = Harness.StartMain();
 			try
 			{
 				string[] buttons = { "btnRevenueSummary", "btnMerchantWatcher", "btnTopMerchants", "btnPoorMerchants" };
@@ -337,7 +207,7 @@ namespace ZalriRix.Tests
 					Assert.Equal(screen.Item3, images());
 				}
 			}
-			finally { H5.Shut(main); }
+			finally { Harness.ShutMain(main); }
 		}
 	}
 }

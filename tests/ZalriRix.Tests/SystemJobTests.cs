@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using ZalriRix.BusinessLogic;
@@ -17,20 +18,20 @@ namespace ZalriRix.Tests
 	/// home (a newer release 2 and one news item) and a mail receiver.
 	/// </summary>
 	[Collection("Database")]
-	public class H6SystemJobTests : IDisposable
+	public class SystemJobTests : IDisposable
 	{
-		private readonly Process stub;
+		private readonly IDisposable stub;
 
-		public H6SystemJobTests()
+		public SystemJobTests()
 		{
-			H6.Clean();
+			Harness.Clean();
 			Settings.AutoUpdate = false;
-			stub = H6.WebStub("stubs/webstub/example");
+			stub = Harness.WebStub("stubs/webstub/example");
 		}
 
 		public void Dispose()
 		{
-			H6.Stop(stub);
+			stub.Dispose();
 		}
 
 		private static TaskbarNotifier notifier
@@ -52,11 +53,9 @@ namespace ZalriRix.Tests
 		[Fact]
 		public void TheJobsEmptyTempMailTheOverviewNotifyHourlyAndOfferTheUpdate()
 		{
-			H6.Sales(H6.Account("CJ", "CJ main"), "CJ", DateTime.Today, "Shop", 100, "12.5");
-			var received = new List<string>();
+			Harness.Sales(Harness.Account("CJ", "CJ main"), "CJ", DateTime.Today, "Shop", 100, "12.5");
 			int port;
-			Process receiver = H6.MailReceiver(received, out port);
-			try
+			using (Harness.Server receiver = Harness.MailReceiver(out port))
 			{
 				Settings.mailerIsActive = true;
 				Settings.MailSMTPServer = "127.0.0.1";
@@ -66,7 +65,7 @@ namespace ZalriRix.Tests
 				Settings.RevenueNotificationState = 2;
 				Settings.FinalReadNewsNo = 1;
 				CommonResource.UserIsWarnedForUpdate = false;
-				string leftOver = Path.Combine(CommonResource.ApplicationTempFolder, "h6-left-over.txt");
+				string leftOver = Path.Combine(CommonResource.ApplicationTempFolder, "left-over.txt");
 				File.WriteAllText(leftOver, "x");
 				DateTime start = DateTime.Now.AddSeconds(-1);
 				string notified = null;
@@ -81,19 +80,14 @@ namespace ZalriRix.Tests
 				}, (dialog, text) => DialogResult.No);
 
 				Assert.False(File.Exists(leftOver));
-				Assert.True(H6.Received(received, "Subject: Revenue Overview " + DateTime.Today.ToShortDateString()), string.Join("\n", received));
-				Assert.True(H6.Received(received, "Shop"));
+				Assert.NotNull(receiver.Printed("Subject: Revenue Overview " + DateTime.Today.ToShortDateString()));
+				Assert.NotNull(receiver.Printed("Shop"));
 				Assert.True(Settings.mailPostTime >= start.AddSeconds(-1));
 				Assert.Equal("Expanding Updated commision" + Environment.NewLine + DateTime.Today.ToShortDateString() + Environment.NewLine + "12.50 EUR UnExpanded", notified);
 				System.Threading.Thread.Sleep(500);
-				lock (received)
-					Assert.Single(received, line => line.StartsWith("Subject: Revenue Overview"));
+				Assert.Single(receiver.Lines, line => line.StartsWith("Subject: Revenue Overview"));
 				Assert.True(Settings.LastNotificationTime >= start.AddSeconds(-1));
 				Assert.Contains("A newer version (1.1) of Zalririx is available", Assert.Single(shown));
-			}
-			finally
-			{
-				H6.Stop(receiver);
 			}
 		}
 
@@ -102,21 +96,23 @@ namespace ZalriRix.Tests
 		{
 			Settings.RevenueNotificationState = 1;
 			CommonResource.UserIsWarnedForUpdate = true;
-			string opener = H6.FakeOpener();
-			string title = null;
-			UiThread.Run(() =>
+			using (Harness.Opener opener = new Harness.Opener())
 			{
-				tick();
-				title = UiThread.Field<string>(notifier, "titleText");
-				UiThread.Pump(800);
-				Rectangle content = UiThread.Field<Rectangle>(notifier, "contentRectangle");
-				Point at = notifier.PointToScreen(new Point(content.X + content.Width / 2, content.Y + content.Height / 2));
-				Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1");
-				UiThread.Pump(1500);
-			});
-			Assert.Equal("Version 1.1 is out", title);
-			Assert.Equal(1, Settings.FinalReadNewsNo);
-			Assert.Equal("http://www.product-home.example/news/", H6.Opened(opener));
+				string title = null;
+				UiThread.Run(() =>
+				{
+					tick();
+					title = UiThread.Field<string>(notifier, "titleText");
+					UiThread.Pump(800);
+					Rectangle content = UiThread.Field<Rectangle>(notifier, "contentRectangle");
+					Point at = notifier.PointToScreen(new Point(content.X + content.Width / 2, content.Y + content.Height / 2));
+					Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1");
+					UiThread.Pump(1500);
+				});
+				Assert.Equal("Version 1.1 is out", title);
+				Assert.Equal(1, Settings.FinalReadNewsNo);
+				Assert.Equal("http://www.product-home.example/news/", opener.Opened(1).Single());
+			}
 		}
 	}
 }
