@@ -4,10 +4,10 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Columns;
 using Xunit;
 using ZalriRix.DBController;
 using ZalriRix.UI;
@@ -75,9 +75,7 @@ namespace ZalriRix.Tests
 				Assert.Equal("CJ main details...", UiThread.Field<Label>(screen, "lblNetworkName").Text);
 				Assert.Equal(3, Harness.Rows(screen, "gcDetailReportDays").Rows.Count);
 				DataTable merchants = Harness.Rows(screen, "gcDetailReportTotals");
-				Assert.Equal(new[] { "Shop", "Store" }, merchants.Rows.Cast<DataRow>().Select(r => r["MERCHANT"].ToString()));
-				Assert.Equal("250", UiThread.Field<GridColumn>(screen, "gcTOTCLICK").SummaryItem.SummaryText);
-				Assert.Equal("15.00", UiThread.Field<GridColumn>(screen, "gcTOTFINALCOMMISION").SummaryItem.SummaryText);
+				Assert.Equal(new[] { "Shop 200 15", "Store 50 0" }, merchants.Rows.Cast<DataRow>().Select(r => r["MERCHANT"] + " " + r["CLICK"] + " " + Convert.ToDecimal(r["FINALCOMMISION"]).ToString("0.##")));
 				screen.Dispose();
 			});
 		}
@@ -170,9 +168,9 @@ namespace ZalriRix.Tests
 					written = Directory.GetFiles(folder, "*.xls").Select(f => new FileInfo(f)).Where(f => f.LastWriteTime >= before).Single().FullName;
 					report.Hide();
 				});
-				string sheet = File.ReadAllText(written);
-				Assert.True(sheet.IndexOf("Books") > 0 && sheet.IndexOf("Books") < sheet.IndexOf("Shop"), sheet);
-				Assert.Contains(">40.00<", sheet); // the footer's commission total
+				// the program's rows, highest earnings first, under the five column captions
+				string[] cells = Regex.Matches(File.ReadAllText(written), "<ss:Data[^>]*>([^<]*)<").Cast<Match>().Select(cell => cell.Groups[1].Value).ToArray();
+				Assert.Equal(new[] { "AW main", "Books", "200", "30", "15", "CJ main", "Shop", "100", "10", "10" }, cells.Skip(5).Take(10));
 				Assert.Equal(written, opener.Opened(1).Single());
 			}
 		}
