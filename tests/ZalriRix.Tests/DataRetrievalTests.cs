@@ -13,8 +13,9 @@ using ZalriRix.UI.UICClass;
 namespace ZalriRix.Tests
 {
 	/// <summary>
-	/// Data retrieval (J15) as the Data Retriever forces it, against the web stand-in in
-	/// stubs/webstub playing the networks and the rate page from its example data.
+	/// Data retrieval (J15) forced from the Data Retriever on the forms' thread, as a user does it,
+	/// against the web stand-in in stubs/webstub playing the networks and the rate page from its
+	/// example data.
 	/// </summary>
 	[Collection("Database")]
 	public class DataRetrievalTests : IDisposable
