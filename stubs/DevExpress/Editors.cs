@@ -94,7 +94,7 @@ namespace DevExpress.XtraEditors
             }
             set
             {
-                if (Equals(value, EditValue)) return;
+                if (SelectedIndex >= 0 && Equals(value, EditValue)) return;
                 this.value = value;
                 int index = -1;
                 for (int i = 0; i < Items.Count && index < 0; i++)

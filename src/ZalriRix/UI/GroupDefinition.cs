@@ -553,7 +553,8 @@ namespace ZalriRix.UI
                 showGroupMerchants(groupName);
                 // Reloads with the network currently chosen, so removed merchants from that
                 // network show up as available again.
-                showAvailableMerchants(groupName, cbNetwork.EditValue.ToString()); //Refresh available merchants
+                if (cbNetwork.EditValue.ToString() != string.Empty)
+                    showAvailableMerchants(groupName, cbNetwork.EditValue.ToString()); //Refresh available merchants
             }
         }
 
