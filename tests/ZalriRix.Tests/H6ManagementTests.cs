@@ -114,7 +114,9 @@ namespace ZalriRix.Tests
 				DataTable members = H6.Rows(screen, "gcRegisteredGroupMerchants");
 				available.Add(members.Rows[0]["NETWORKNAME"] + " " + members.Rows[0]["MERCHANT"]);
 				H6.Select(screen, "gcRegisteredGroupMerchants", 0);
+				H6.Control<ImageComboBoxEdit>(screen, "cbNetwork").SelectedIndex = 0; // the blank entry
 				click(screen, "btnRemoveMerchant_Click");
+				H6.Control<ImageComboBoxEdit>(screen, "cbNetwork").EditValue = "CJ";
 				available.Add(string.Join(",", merchants.Items.Cast<object>()) + " " + H6.Rows(screen, "gcRegisteredGroupMerchants").Rows.Count);
 
 				click(screen, "btnDeleteSelected_Click");
@@ -176,8 +178,17 @@ namespace ZalriRix.Tests
 					click(options, "OKBtn_Click");
 					kept.Add(Settings.defaultCurrency + " " + H6.Count(""));
 				}
-			}, (dialog, text) => confirm.Dequeue());
-			Assert.Equal(new[] { "EUR 1", "USD 0" }, kept);
+				// opened from the menu twice, each time closed with Cancel
+				UIController.optionsForm.ShowDialog();
+				UIController.optionsForm.ShowDialog();
+			}, (dialog, text) =>
+			{
+				if (!(dialog is OptionsForm))
+					return confirm.Dequeue();
+				kept.Add(H6.Control<ImageComboBoxEdit>(dialog, "cbCurrency").Text);
+				return DialogResult.Cancel;
+			});
+			Assert.Equal(new[] { "EUR 1", "USD 0", "US Dollar", "US Dollar" }, kept);
 			Assert.Equal(2, Settings.RevenueNotificationState);
 			Assert.Equal(60, Settings.DataRetrieveFrequency);
 		}
