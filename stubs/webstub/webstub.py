@@ -7,7 +7,7 @@ answers every request itself, from the data folder it is given; it forwards noth
     python3 webstub.py PORT DATA_DIR [REPOSITORY_XML]
 
 PORT 0 picks a free port; the first line printed names the port. DATA_DIR holds accounts.csv
-(network,user,password,site,site_id), sales.csv (network,report,date,merchant,clicks,commission),
+(network,user,password,site,site_id), sales.csv (network,site,report,date,merchant,clicks,commission),
 rates.csv (date,from,to,rate) and home/ (the product home's files). A date is yyyy-mm-dd or a
 day offset from today (0 today, -1 yesterday).
 """
@@ -59,7 +59,7 @@ def load(repository, folder):
                 url = urllib.parse.urlsplit(row[column])
                 ROUTES[(url.hostname, url.path)] = (net, role)
     ACCOUNTS, SALES = read_csv(folder, 'accounts.csv'), read_csv(folder, 'sales.csv')
-    RATES = {(day(r['date']), r['from'], r['to']): float(r['rate']) for r in read_csv(folder, 'rates.csv')}
+    RATES = read_csv(folder, 'rates.csv')
     HOME = os.path.join(folder, 'home')
 
 
@@ -268,8 +268,9 @@ class Proxy(http.server.BaseHTTPRequestHandler):
         except (KeyError, ValueError):
             return self.reply(400, page('Error', '<p>Give a valid date range.</p>'))
         by_day, totals = net['defs'][no]['IXMER'] == 0, {}
+        site = {i: n for n, i in self.sites(s)}.get(self.params.get(name))  # None: no site chosen
         for r in SALES:
-            if r['network'] == net['NET_ID'] and int(r['report']) == no and d1 <= day(r['date']) <= d2:
+            if r['network'] == net['NET_ID'] and site in (None, r['site']) and int(r['report']) == no and d1 <= day(r['date']) <= d2:
                 key = day(r['date']).isoformat() if by_day else r['merchant']
                 clicks, commission = totals.get(key, (0, 0.0))
                 totals[key] = (clicks + int(r['clicks']), commission + float(r['commission']))
@@ -295,9 +296,10 @@ class Proxy(http.server.BaseHTTPRequestHandler):
             src, dst = RATE_CODES[p['fromCurrency']], RATE_CODES[p['ExchangeRates']]
         except (KeyError, ValueError):
             return self.reply(400, page('Error', '<p>Unknown currency or date.</p>'))
-        rate = 1.0 if src == dst else RATES.get((when, src, dst))
-        if rate is None and RATES.get((when, dst, src)):
-            rate = 1 / RATES[(when, dst, src)]
+        rates = {(day(r['date']), r['from'], r['to']): float(r['rate']) for r in RATES}
+        rate = 1.0 if src == dst else rates.get((when, src, dst))
+        if rate is None and rates.get((when, dst, src)):
+            rate = 1 / rates[(when, dst, src)]
         if rate is None:
             return self.reply(404, page('Error', '<p>No rate for %s.</p>' % when.isoformat()))
         self.reply(200, page('Currency converter', (
