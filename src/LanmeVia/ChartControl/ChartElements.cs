@@ -3,14 +3,12 @@
 // setter calls back to the chart, which repaints.
 using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
 namespace LanmeVia.ChartControl
 {
 	/// <summary> Base of the settings objects: a change to any of them repaints the chart. </summary>
-	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public abstract class ChartPart
 	{
 		internal readonly Action Changed;
@@ -63,7 +61,7 @@ namespace LanmeVia.ChartControl
 		public Color Color { get { return color; } set { Set(ref color, value); } }
 	}
 
-	/// <summary> Tick or point labels, turned by Rotation degrees (negative is anticlockwise). </summary>
+	/// <summary> Tick or point labels. </summary>
 	public class ChartLabels : ChartPart
 	{
 		private Color color = SystemColors.ControlText;
@@ -86,7 +84,6 @@ namespace LanmeVia.ChartControl
 			Border = new ChartLine(changed, SystemColors.WindowText);
 		}
 
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartLine Border { get; }
 		public ChartLegendPosition Position { get { return position; } set { Set(ref position, value); } }
 	}
@@ -98,7 +95,6 @@ namespace LanmeVia.ChartControl
 			Line = new ChartLine(changed, Color.LightGray);
 		}
 
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartLine Line { get; }
 	}
 
@@ -132,8 +128,7 @@ namespace LanmeVia.ChartControl
 
 		internal override string Format(double value)
 		{
-			// Daily ticks show the day of the month; wider ones the month.
-			return DateTime.FromOADate(value).ToString(majorUnit < 28 ? "%d" : "MMM yy");
+			return DateTime.FromOADate(value).ToString("%d");
 		}
 	}
 
@@ -169,13 +164,9 @@ namespace LanmeVia.ChartControl
 			Scale = scale;
 		}
 
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartLine Line { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartLabels Labels { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartText Title { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public TScale Scale { get; }
 	}
 
@@ -190,7 +181,7 @@ namespace LanmeVia.ChartControl
 		public Color FillColor { get { return fillColor; } set { Set(ref fillColor, value); } }
 	}
 
-	/// <summary> Lines from each point to both axes, and a value label at each point. </summary>
+	/// <summary> Lines from each point to both axes. </summary>
 	public class ChartProjections : ChartPart
 	{
 		private bool visible;
@@ -202,9 +193,7 @@ namespace LanmeVia.ChartControl
 		}
 
 		public bool Visible { get { return visible; } set { Set(ref visible, value); } }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartLabels Labels { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartLine Line { get; }
 	}
 
@@ -219,15 +208,10 @@ namespace LanmeVia.ChartControl
 			Values = new ChartSeriesValueCollection(changed);
 		}
 
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartText Title { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartLine Line { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartMark Mark { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartProjections Projections { get; }
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ChartSeriesValueCollection Values { get; }
 	}
 
@@ -265,18 +249,6 @@ namespace LanmeVia.ChartControl
 			changed();
 		}
 
-		protected override void SetItem(int index, ChartSeriesValue item)
-		{
-			base.SetItem(index, item);
-			changed();
-		}
-
-		protected override void RemoveItem(int index)
-		{
-			base.RemoveItem(index);
-			changed();
-		}
-
 		protected override void ClearItems()
 		{
 			base.ClearItems();
@@ -284,29 +256,7 @@ namespace LanmeVia.ChartControl
 		}
 	}
 
-	/// <summary> Arguments of a DrawChartEventHandler: where to draw the chart. </summary>
-	public class DrawChartEventArgs : EventArgs
-	{
-		public DrawChartEventArgs(Graphics graphics, Rectangle bounds)
-		{
-			Graphics = graphics;
-			Bounds = bounds;
-		}
+	public class DrawChartEventArgs : EventArgs { }
 
-		public Graphics Graphics { get; }
-		public Rectangle Bounds { get; }
-	}
-
-	/// <summary> Arguments of a MeasureChartEventHandler: the handler sets the Size the chart needs. </summary>
-	public class MeasureChartEventArgs : EventArgs
-	{
-		public MeasureChartEventArgs(Graphics graphics, Size size)
-		{
-			Graphics = graphics;
-			Size = size;
-		}
-
-		public Graphics Graphics { get; }
-		public Size Size { get; set; }
-	}
+	public class MeasureChartEventArgs : EventArgs { }
 }

@@ -1,6 +1,5 @@
 using System.Collections;
 
-
 namespace ZalriRix.BusinessLogic
 {
 	#region --INTERFACE INetworkReader

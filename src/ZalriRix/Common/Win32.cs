@@ -156,14 +156,7 @@ namespace ZalriRix.Common
 
 		private static IntPtr OpenDisplay()
 		{
-			try
-			{
-				return XOpenDisplay(IntPtr.Zero);
-			}
-			catch (DllNotFoundException)
-			{
-				return IntPtr.Zero;
-			}
+			return XOpenDisplay(IntPtr.Zero);
 		}
 
 		[StructLayout(LayoutKind.Sequential)]

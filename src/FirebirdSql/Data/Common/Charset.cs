@@ -6,8 +6,6 @@ namespace FirebirdSql.Data.Common
 
 		private int		id;
 		private string	name;
-		private int		bytesPerCharacter;
-		private string	systemName;
 
 		#endregion
 
@@ -31,8 +29,6 @@ namespace FirebirdSql.Data.Common
 		{
 			this.id					= id;
 			this.name				= name;
-			this.bytesPerCharacter	= bytesPerCharacter;
-			this.systemName			= systemName;
 		}
 
 		#endregion

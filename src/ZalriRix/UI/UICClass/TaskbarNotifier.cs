@@ -92,12 +92,6 @@ namespace ZalriRix.UI.UICClass
 			set { contentClickable = value; }
 		}
 
-		// The popup never takes the focus from the window the user works in.
-		protected override bool ShowWithoutActivation
-		{
-			get { return true; }
-		}
-
 		/// <summary>
 		/// The three times are in milliseconds: sliding in, staying, sliding out.
 		/// </summary>
@@ -172,15 +166,6 @@ namespace ZalriRix.UI.UICClass
 			format.LineAlignment = StringAlignment.Center;
 			// Clickable content is blue, like a link.
 			e.Graphics.DrawString(contentText, this.Font, contentClickable ? Brushes.Blue : Brushes.Black, contentRectangle, format);
-		}
-
-		protected override void OnMouseMove(MouseEventArgs e)
-		{
-			base.OnMouseMove(e);
-			if (closeRectangle.Contains(e.X, e.Y) || (contentClickable && contentRectangle.Contains(e.X, e.Y)))
-				this.Cursor = Cursors.Hand;
-			else
-				this.Cursor = Cursors.Default;
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)
