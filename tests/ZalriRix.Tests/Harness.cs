@@ -150,11 +150,12 @@ namespace ZalriRix.Tests
 		}
 
 		/// <summary>
-		/// Xvfb runs no window manager to carry out a minimise: this marks the form's frame hidden
-		/// (_NET_WM_STATE_HIDDEN) and takes the mark off again, as a window manager does. The X
-		/// calls Win32 declares are made through Win32.
+		/// Xvfb runs no window manager: this marks the form's frame hidden (_NET_WM_STATE_HIDDEN),
+		/// as a window manager does when it minimises a window, or takes the mark off, as it does
+		/// once the program has shown the window again. The X calls Win32 declares are made
+		/// through Win32.
 		/// </summary>
-		public static void MinimiseAsAWindowManager(Form form)
+		public static void MinimisedAsAWindowManager(Form form, bool minimised)
 		{
 			IntPtr display = (IntPtr)UiThread.Call(typeof(Win32), "XOpenDisplay", IntPtr.Zero);
 			object[] tree = { display, form.Handle, null, null, null, null };
@@ -162,12 +163,13 @@ namespace ZalriRix.Tests
 			IntPtr frame = (IntPtr)tree[3];
 			IntPtr hidden = (IntPtr)UiThread.Call(typeof(Win32), "XInternAtom", display, "_NET_WM_STATE_HIDDEN", false);
 			IntPtr state = (IntPtr)UiThread.Call(typeof(Win32), "XInternAtom", display, "_NET_WM_STATE", false);
-			XChangeProperty(display, frame, state, (IntPtr)4, 32, 0, ref hidden, 1);
+			if (minimised)
+				XChangeProperty(display, frame, state, (IntPtr)4, 32, 0, ref hidden, 1);
+			else
+				XDeleteProperty(display, frame, state);
 			XFlush(display);
-			UiThread.Pump(500);
-			XDeleteProperty(display, frame, state);
 			UiThread.Call(typeof(Win32), "XCloseDisplay", display);
-			UiThread.Pump(200);
+			UiThread.Pump(500);
 		}
 
 		[DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -65,18 +66,20 @@ namespace ZalriRix.Tests
 		}
 
 		[Fact]
-		public void ALockedStartAsksThePasswordAndStaysHiddenWithoutIt()
+		public void ALockedStartAsksThePasswordAndShowsTheWindowOnlyWithIt()
 		{
 			Settings.NumberOfExecution = 1;
 			Settings.Password = CommonResource.Crypt("secret");
-			bool visible = true;
+			bool withoutIt = true, withIt = false;
 			int asked = 0;
 			// the prompt is left open for a while, as a user takes time to answer it
-			List<string> shown = Harness.RunMain(new string[0], main => visible = main.Visible,
+			List<string> shown = Harness.RunMain(new string[0], main => withoutIt = main.Visible,
 				(form, text) => ++asked < 8 ? DialogResult.None : DialogResult.Cancel);
+			Harness.RunMain(new string[0], main => withIt = main.Visible, (form, text) => Harness.Type(form, "secret"));
 
 			Assert.Contains("Enter your password to unlock application.", shown.Distinct().Single());
-			Assert.False(visible);
+			Assert.False(withoutIt);
+			Assert.True(withIt);
 		}
 
 		[Fact]
@@ -99,18 +102,29 @@ namespace ZalriRix.Tests
 		public void ASecondStartShowsTheRunningWindowInstead()
 		{
 			bool hidden = false, shownAgain = false;
-			int windows = 0;
+			int exitCode = -1;
 			Harness.RunMain(new string[] { "-st" }, main =>
 			{
 				hidden = !main.Visible;
-				UiThread.Call(typeof(MainFrm), "Main", (object)new string[0]);
+				// the program started once more from its folder, while this one runs
+				ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + typeof(MainFrm).Assembly.Location + "\"");
+				start.UseShellExecute = false;
+				using (Process second = Process.Start(start))
+				{
+					for (DateTime limit = DateTime.Now.AddSeconds(30); !second.HasExited && DateTime.Now < limit; )
+						UiThread.Pump(200);
+					if (!second.HasExited)
+						second.Kill();
+					second.WaitForExit();
+					exitCode = second.ExitCode;
+				}
+				UiThread.Pump(500);
 				shownAgain = main.Visible;
-				windows = Application.OpenForms.OfType<MainFrm>().Count();
 			});
 
 			Assert.True(hidden);
+			Assert.Equal(0, exitCode);
 			Assert.True(shownAgain);
-			Assert.Equal(1, windows);
 		}
 
 		private static string[] trayMenu(MainFrm main)
@@ -137,7 +151,7 @@ namespace ZalriRix.Tests
 					Settings.AutoLockGUI = true;
 					UiThread.Call(main, "niShowForm", null, EventArgs.Empty);
 					main.WindowState = FormWindowState.Minimized;
-					Harness.MinimiseAsAWindowManager(main);
+					Harness.MinimisedAsAWindowManager(main, true);
 					minimiseHides = !main.Visible && CommonResource.ApplicationIsLocked;
 					lockedMenu = trayMenu(main);
 				});
@@ -152,7 +166,9 @@ namespace ZalriRix.Tests
 				Assert.False(main.Visible, "a wrong password keeps it hidden");
 				Assert.True(CommonResource.ApplicationIsLocked);
 
-				shown = UiThread.Run(() => UiThread.Call(main, "niShowForm", null, EventArgs.Empty), (form, text) => form is InputBox ? Harness.Type(form, "secret") : DialogResult.OK);
+				// the window manager takes its mark off once the program has shown the window
+				shown = UiThread.Run(() => { UiThread.Call(main, "niShowForm", null, EventArgs.Empty); Harness.MinimisedAsAWindowManager(main, false); },
+					(form, text) => form is InputBox ? Harness.Type(form, "secret") : DialogResult.OK);
 				Assert.Single(shown);
 				Assert.True(main.Visible, "the password shows it");
 				Assert.False(CommonResource.ApplicationIsLocked);
