@@ -108,6 +108,8 @@ namespace ZalriRix.Tests
 				Harness.Select(screen, "gcRegisteredGroupMerchants", 0);
 				UiThread.Field<ImageComboBoxEdit>(screen, "cbNetwork").SelectedIndex = 0; // the blank entry
 				click(screen, "btnRemoveMerchant_Click");
+				merchants.SelectedIndex = 0; // still the network's list: a member needs its network
+				click(screen, "btnAddMerchant_Click");
 				UiThread.Field<ImageComboBoxEdit>(screen, "cbNetwork").EditValue = "CJ";
 				available.Add(string.Join(",", merchants.Items.Cast<object>()) + " " + Harness.Rows(screen, "gcRegisteredGroupMerchants").Rows.Count);
 

@@ -514,7 +514,7 @@ namespace ZalriRix.UI
 
         private void btnAddMerchant_Click(object sender, System.EventArgs e)
         {
-            if (lbAvailableMerchants.SelectedIndices.Count > 0)
+            if (lbAvailableMerchants.SelectedIndices.Count > 0 && cbNetwork.EditValue.ToString() != string.Empty)
             {
                 string groupName = lbGroups.SelectedItem.ToString();
                 string NET_ID = cbNetwork.EditValue.ToString();
