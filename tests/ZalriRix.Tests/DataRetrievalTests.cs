@@ -44,7 +44,7 @@ namespace ZalriRix.Tests
 		{
 			UiThread.Run(() =>
 			{
-				UiThread.Call(UIController.summaryReport, "btnFetchData_Click", null, EventArgs.Empty);
+				UiThread.Raise(UIController.summaryReport, "btnFetchData_Click");
 				DateTime limit = DateTime.Now.AddSeconds(90);
 				while (!GlobalBusinessDirector.CurrentInstance.Ready(true))
 				{

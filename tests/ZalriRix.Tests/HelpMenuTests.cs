@@ -27,8 +27,8 @@ namespace ZalriRix.Tests
 				{
 					using (MainFrm main = new MainFrm())
 					{
-						UiThread.Call(main, "ShowOnlineHelp", null, EventArgs.Empty);
-						UiThread.Call(main, "MIAbout_Click", null, EventArgs.Empty);
+						UiThread.Raise(main, "ShowOnlineHelp");
+						UiThread.Raise(main, "MIAbout_Click");
 					}
 				}, (form, text) =>
 				{
@@ -63,7 +63,7 @@ namespace ZalriRix.Tests
 						List<string> shown = UiThread.Run(() =>
 						{
 							using (MainFrm main = new MainFrm())
-								UiThread.Call(main, "MICheckForUpdate_Click", null, EventArgs.Empty);
+								UiThread.Raise(main, "MICheckForUpdate_Click");
 						}, (form, text) => DialogResult.No);
 						return string.Join(" / ", shown);
 					};

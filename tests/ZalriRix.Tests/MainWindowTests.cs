@@ -129,7 +129,7 @@ namespace ZalriRix.Tests
 
 		private static string[] trayMenu(MainFrm main)
 		{
-			UiThread.Call(main, "beforeMainContextPopup", null, EventArgs.Empty);
+			UiThread.Raise(main, "beforeMainContextPopup");
 			return UiThread.Field<ContextMenu>(main, "AffxNotifyContextMenu").MenuItems.Cast<MenuItem>().Select(item => item.Text).ToArray();
 		}
 
@@ -149,7 +149,7 @@ namespace ZalriRix.Tests
 					hiddenMenu = trayMenu(main);
 					Settings.Password = CommonResource.Crypt("secret");
 					Settings.AutoLockGUI = true;
-					UiThread.Call(main, "niShowForm", null, EventArgs.Empty);
+					UiThread.Raise(main, "niShowForm");
 					main.WindowState = FormWindowState.Minimized;
 					Harness.MinimisedAsAWindowManager(main, true);
 					minimiseHides = !main.Visible && CommonResource.ApplicationIsLocked;
@@ -161,13 +161,13 @@ namespace ZalriRix.Tests
 				Assert.True(minimiseHides, "minimising hides and locks");
 				Assert.Equal(new string[] { "Unlock", "Show", "Options", "Exit" }, lockedMenu);
 
-				List<string> shown = UiThread.Run(() => UiThread.Call(main, "niShowForm", null, EventArgs.Empty), (form, text) => form is InputBox ? Harness.Type(form, "wrong") : DialogResult.OK);
+				List<string> shown = UiThread.Run(() => UiThread.Raise(main, "niShowForm"), (form, text) => form is InputBox ? Harness.Type(form, "wrong") : DialogResult.OK);
 				Assert.Contains("Password is wrong.", shown[1]);
 				Assert.False(main.Visible, "a wrong password keeps it hidden");
 				Assert.True(CommonResource.ApplicationIsLocked);
 
 				// the window manager takes its mark off once the program has shown the window
-				shown = UiThread.Run(() => { UiThread.Call(main, "niShowForm", null, EventArgs.Empty); Harness.MinimisedAsAWindowManager(main, false); },
+				shown = UiThread.Run(() => { UiThread.Raise(main, "niShowForm"); Harness.MinimisedAsAWindowManager(main, false); },
 					(form, text) => form is InputBox ? Harness.Type(form, "secret") : DialogResult.OK);
 				Assert.Single(shown);
 				Assert.True(main.Visible, "the password shows it");
@@ -215,7 +215,7 @@ namespace ZalriRix.Tests
 					Control front = null, expected = null;
 					UiThread.Run(() =>
 					{
-						UiThread.Call(main, screen.Item1, null, EventArgs.Empty);
+						UiThread.Raise(main, screen.Item1);
 						front = UiThread.Field<Panel>(main, "centerPanel").Controls[0];
 						expected = (Control)typeof(UIController).GetProperty(screen.Item2).GetValue(null);
 					});

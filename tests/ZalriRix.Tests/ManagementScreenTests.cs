@@ -26,11 +26,6 @@ namespace ZalriRix.Tests
 			Harness.Clean();
 		}
 
-		private static void click(Form form, string handler)
-		{
-			UiThread.Call(form, handler, null, EventArgs.Empty);
-		}
-
 		[Fact]
 		public void AccountsAreAddedModifiedAndKeptWhileTheyHaveData()
 		{
@@ -40,16 +35,16 @@ namespace ZalriRix.Tests
 			{
 				RegisteredNetworkList list = UIController.registeredNetworkList;
 				list.Show();
-				click(list, "btnAdd_Click");
+				UiThread.Raise(list, "btnAdd_Click");
 				afterAdd = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
 				Harness.Select(list, "gcRegisteredNetworkList", 0);
-				click(list, "btnModify_Click");
+				UiThread.Raise(list, "btnModify_Click");
 				afterModify = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
 				Harness.Sales(Convert.ToInt32(afterAdd.Rows[0]["RNCODE"]), "AW", Day, "Books", 10, "1");
-				click(list, "btnDelete_Click");
+				UiThread.Raise(list, "btnDelete_Click");
 				afterRefusal = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
 				new NetworkCommision().truncateTable();
-				click(list, "btnDelete_Click");
+				UiThread.Raise(list, "btnDelete_Click");
 				afterDelete = Harness.Rows(list, "gcRegisteredNetworkList").Copy();
 				list.Dispose();
 			}, (dialog, text) =>
@@ -69,7 +64,7 @@ namespace ZalriRix.Tests
 					UiThread.Field<TextEdit>(dialog, "eNetworkName").Text = "Old AW";
 					UiThread.Field<CheckEdit>(dialog, "cbActive").Checked = false;
 				}
-				click(dialog, "OKBtn_Click");
+				UiThread.Raise(dialog, "OKBtn_Click");
 				return DialogResult.OK;
 			});
 			Assert.Equal("My AW AffiliWave EUR Yes", string.Join(" ", new[] { "NETWORKNAME", "NETWORKTYPE", "CURRENCYSYMBOL", "ACTIVENETWORK" }.Select(column => afterAdd.Rows[0][column])));
@@ -93,7 +88,7 @@ namespace ZalriRix.Tests
 			{
 				GroupDefinition screen = UIController.groupDefinition;
 				screen.Show();
-				click(screen, "btnAddGroup_Click");
+				UiThread.Raise(screen, "btnAddGroup_Click");
 				Assert.Equal(name.Substring(0, 50), UiThread.Field<ListBoxControl>(screen, "lbGroups").SelectedItem);
 				Assert.Contains(name.Substring(0, 50), UiThread.Field<ImageComboBoxEdit>(UIController.merchantWatcher, "cbGroup").Items.Cast<object>().Select(i => i.ToString()));
 
@@ -101,19 +96,19 @@ namespace ZalriRix.Tests
 				ListBoxControl merchants = UiThread.Field<ListBoxControl>(screen, "lbAvailableMerchants");
 				available.Add(string.Join(",", merchants.Items.Cast<object>()));
 				merchants.SelectedIndex = 1;
-				click(screen, "btnAddMerchant_Click");
+				UiThread.Raise(screen, "btnAddMerchant_Click");
 				available.Add(string.Join(",", merchants.Items.Cast<object>()));
 				DataTable members = Harness.Rows(screen, "gcRegisteredGroupMerchants");
 				available.Add(members.Rows[0]["NETWORKNAME"] + " " + members.Rows[0]["MERCHANT"]);
 				Harness.Select(screen, "gcRegisteredGroupMerchants", 0);
 				UiThread.Field<ImageComboBoxEdit>(screen, "cbNetwork").SelectedIndex = 0; // the blank entry
-				click(screen, "btnRemoveMerchant_Click");
+				UiThread.Raise(screen, "btnRemoveMerchant_Click");
 				merchants.SelectedIndex = 0; // still the network's list: a member needs its network
-				click(screen, "btnAddMerchant_Click");
+				UiThread.Raise(screen, "btnAddMerchant_Click");
 				UiThread.Field<ImageComboBoxEdit>(screen, "cbNetwork").EditValue = "CJ";
 				available.Add(string.Join(",", merchants.Items.Cast<object>()) + " " + Harness.Rows(screen, "gcRegisteredGroupMerchants").Rows.Count);
 
-				click(screen, "btnDeleteSelected_Click");
+				UiThread.Raise(screen, "btnDeleteSelected_Click");
 				Assert.Empty(UiThread.Field<ListBoxControl>(screen, "lbGroups").Items);
 				screen.Dispose();
 			}, (dialog, text) => dialog is InputBox ? Harness.Type(dialog, name) : DialogResult.Yes);
@@ -135,16 +130,16 @@ namespace ZalriRix.Tests
 			List<string> shown = UiThread.Run(() =>
 			{
 				UiThread.Field<DateEdit>(UIController.databaseManagement, "queryDate").DateTime = Next;
-				click(UIController.databaseManagement, "btnDeleteOldData_Click");
+				UiThread.Raise(UIController.databaseManagement, "btnDeleteOldData_Click");
 				counts.Add(Harness.Count(""));
-				click(UIController.databaseManagement, "btnDeleteOldData_Click");
+				UiThread.Raise(UIController.databaseManagement, "btnDeleteOldData_Click");
 				counts.Add(Harness.Count(""));
 				UIController.databaseManagement.Dispose();
 				UiThread.Field<ImageComboBoxEdit>(UIController.databaseManagement, "cbNetwork").EditValue = cj.ToString();
-				click(UIController.databaseManagement, "btnDeleteNetworkData_Click");
+				UiThread.Raise(UIController.databaseManagement, "btnDeleteNetworkData_Click");
 				counts.Add(Harness.Count("WHERE RNCODE=" + aw));
 				UIController.databaseManagement.Dispose();
-				click(UIController.databaseManagement, "btnReset_Click");
+				UiThread.Raise(UIController.databaseManagement, "btnReset_Click");
 				counts.Add(Harness.Count(""));
 			}, (dialog, text) => text.StartsWith("Confirm") ? confirm.Dequeue() : DialogResult.OK);
 			Assert.Equal(new[] { 4, 2, 1, 0 }, counts);
@@ -169,7 +164,7 @@ namespace ZalriRix.Tests
 					UiThread.Field<CheckEdit>(options, "cbRevenueNotification").Checked = true;
 					UiThread.Field<RadioGroup>(options, "rgNotification").EditValue = 2;
 					UiThread.Field<ImageComboBoxEdit>(options, "cbDataRetrieveFrequency").EditValue = 60;
-					click(options, "OKBtn_Click");
+					UiThread.Raise(options, "OKBtn_Click");
 					kept.Add(Settings.defaultCurrency + " " + Harness.Count(""));
 				}
 				// opened from the menu twice, each time closed with Cancel
@@ -201,7 +196,7 @@ namespace ZalriRix.Tests
 					UiThread.Field<TextEdit>(options, "eSMTPServer").Text = "127.0.0.1";
 					UiThread.Field<TextEdit>(options, "eSMTPPort").Text = port.ToString();
 					UiThread.Field<TextEdit>(options, "eMailFromAddress").Text = "me@example.com";
-					click(options, "btnTest_Click");
+					UiThread.Raise(options, "btnTest_Click");
 					options.Close();
 				}, (dialog, text) => DialogResult.OK);
 				Assert.Contains("Test mail send succesfully!", Assert.Single(shown));
@@ -223,15 +218,15 @@ namespace ZalriRix.Tests
 				pages.SelectedTab = UiThread.Field<TabPage>(options, "PagePasword");
 				UiThread.Field<TextEdit>(options, "eUserPassword1").Text = "s3cret";
 				UiThread.Field<TextEdit>(options, "eUserPassword2").Text = "s3creT";
-				click(options, "btnEnablePassword_Click");
+				UiThread.Raise(options, "btnEnablePassword_Click");
 				active.Add(Settings.PasswordProtectionIsActive);
 				UiThread.Field<TextEdit>(options, "eUserPassword2").Text = "s3cret";
 				UiThread.Field<CheckEdit>(options, "cbAutoLockApplication").Checked = true;
-				click(options, "btnEnablePassword_Click");
+				UiThread.Raise(options, "btnEnablePassword_Click");
 				active.Add(Settings.AutoLockGUI);
-				click(options, "btnDisablePassword_Click");
+				UiThread.Raise(options, "btnDisablePassword_Click");
 				active.Add(Settings.PasswordProtectionIsActive);
-				click(options, "btnDisablePassword_Click");
+				UiThread.Raise(options, "btnDisablePassword_Click");
 				active.Add(Settings.PasswordProtectionIsActive);
 				options.Close();
 			}, (dialog, text) => dialog is InputBox ? Harness.Type(dialog, typed.Dequeue()) : DialogResult.OK);

@@ -126,9 +126,9 @@ namespace ZalriRix.Tests
 				MerchantWatcher screen = watcher();
 				DataTable overview = Harness.Rows(screen, "gcRevenueOverview");
 				Harness.Select(screen, "gcRevenueOverview", overview.Rows.IndexOf(network(overview, "CJ main")));
-				UiThread.Call(screen, "gcRevenueOverview_DoubleClick", null, EventArgs.Empty);
+				UiThread.Raise(screen, "gcRevenueOverview_DoubleClick");
 				Harness.Select(screen, "gcDetailReportTotals", 0);
-				UiThread.Call(screen, "gcDetailReportTotals_DoubleClick", null, EventArgs.Empty);
+				UiThread.Raise(screen, "gcDetailReportTotals_DoubleClick");
 				screen.Dispose();
 			}, (dialog, text) =>
 			{

@@ -52,22 +52,22 @@ namespace ZalriRix.Tests
 				poor = Harness.Rows(report, "gcPoorMerchants");
 
 				Chart chart = UiThread.Field<Chart>(report, "commisionReportChart");
-				UiThread.Call(report, "btnDecMonth_Click", null, EventArgs.Empty);
+				UiThread.Raise(report, "btnDecMonth_Click");
 				lastMonth = chart.Series.Values.ToArray();
 				lastMonthScale = chart.YAxis.Scale.Maximum;
-				UiThread.Call(report, "btnIncMonth_Click", null, EventArgs.Empty);
+				UiThread.Raise(report, "btnIncMonth_Click");
 				thisMonthPoints = chart.Series.Values.Count;
 				thisMonthScale = chart.YAxis.Scale.Maximum;
 
-				UiThread.Call(report, "btnDecDate_Click", null, EventArgs.Empty);
+				UiThread.Raise(report, "btnDecDate_Click");
 				dayBefore = Harness.Rows(report, "gcIncomeOverview");
-				UiThread.Call(report, "btnIncDate_Click", null, EventArgs.Empty);
+				UiThread.Raise(report, "btnIncDate_Click");
 
 				// a double-click on TOTAL opens nothing, on a network its details
 				foreach (int row in new int[] { 0, 1 })
 				{
 					Harness.Select(report, "gcIncomeOverview", row);
-					UiThread.Call(report, "gcIncomeOverview_DoubleClick", null, EventArgs.Empty);
+					UiThread.Raise(report, "gcIncomeOverview_DoubleClick");
 				}
 				report.Dispose();
 			});
@@ -119,7 +119,7 @@ namespace ZalriRix.Tests
 					{
 						SummaryReport report = UIController.summaryReport;
 						UiThread.Field<DateEdit>(report, "queryDate").DateTime = day;
-						UiThread.Call(report, label.Item1, null, EventArgs.Empty);
+						UiThread.Raise(report, label.Item1);
 						front = UiThread.Field<Panel>(main, "centerPanel").Controls[0];
 						expected = (Control)typeof(UIController).GetProperty(label.Item2).GetValue(null);
 						from = UiThread.Field<DateEdit>(front, "queryDate1").DateTime;

@@ -47,7 +47,7 @@ namespace ZalriRix.Tests
 			JobSchedule jobs = new JobSchedule();
 			UiThread.Field<Timer>(jobs, "dataRetrieverTimer").Dispose();
 			UiThread.Field<Timer>(jobs, "systemJobsTimer").Dispose();
-			UiThread.Call(jobs, "systemJobsTimerTick", null, EventArgs.Empty);
+			UiThread.Raise(jobs, "systemJobsTimerTick");
 		}
 
 		[Fact]

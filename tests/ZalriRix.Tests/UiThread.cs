@@ -115,6 +115,12 @@ namespace ZalriRix.Tests
 			catch (TargetInvocationException e) { throw e.InnerException; }
 		}
 
+		/// <summary>Calls an event handler as its event does: no sender, empty arguments.</summary>
+		public static void Raise(object target, string handler)
+		{
+			Call(target, handler, null, EventArgs.Empty);
+		}
+
 		public static T Field<T>(object target, string name)
 		{
 			Type type = target as Type ?? target.GetType();
