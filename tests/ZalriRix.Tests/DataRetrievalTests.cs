@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Net;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Xunit;
@@ -99,18 +100,41 @@ namespace ZalriRix.Tests
 			// the day before, at that day's rates
 			Assert.Equal(11.0 * 1.16, finalTotal(stored(aw, DateTime.Today.AddDays(-1))), 3);
 			Assert.Equal(20.0 * 0.93, finalTotal(stored(cj, DateTime.Today.AddDays(-1))), 3);
+			// the readers leave the process on no broken SSL 3.0
+			Assert.False(ServicePointManager.SecurityProtocol.HasFlag(SecurityProtocolType.Ssl3));
 		}
 
 		[Fact]
-		public void AFailedSignInStoresNothing()
+		public void AFailedSignInStoresNothingAndIsReported()
 		{
 			int signedIn = Harness.Account("TD", null, "td_user", "td_pass", "EUR", "My Blog");
-			int refused = Harness.Account("TD", null, "td_user", "wrong", "EUR", "My Blog");
+			int refused = Harness.Account("TD", "TD refused", "td_user", "wrong", "EUR", "My Blog");
+			// AW's reader reaches the report without a session, so its decoding fails
+			int refusedAW = Harness.Account("AW", "AW refused", "aw_user", "wrong", "EUR");
 
 			retrieve(DateTime.Today, DateTime.Today);
 
 			Assert.Equal(3, stored(signedIn, DateTime.Today).Rows.Count);
 			Assert.Equal(0, stored(refused, DateTime.Today).Rows.Count);
+			Assert.Equal(0, stored(refusedAW, DateTime.Today).Rows.Count);
+			string status = UIController.UserMessageBoard.Text;
+			Assert.StartsWith("Not retrieved:", status);
+			Assert.Contains("TD refused", status);
+			Assert.Contains("AW refused", status);
+			Assert.DoesNotContain("TD account", status);
+		}
+
+		[Fact]
+		public void APasswordWithFormCharactersSignsIn()
+		{
+			using (Harness.WebStub("stubs/webstub/example", "accounts.csv", "AW,aw_plus,Tr&de+2026 ok%,,\n"))
+			{
+				int aw = Harness.Account("AW", null, "aw_plus", "Tr&de+2026 ok%", "EUR");
+
+				retrieve(DateTime.Today, DateTime.Today);
+
+				Assert.Equal(6, stored(aw, DateTime.Today).Rows.Count);
+			}
 		}
 
 		[Fact]

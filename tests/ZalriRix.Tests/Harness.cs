@@ -250,12 +250,34 @@ namespace ZalriRix.Tests
 			return receiver;
 		}
 
-		/// <summary>The web stand-in serving dataDir; the program's requests go to it until Dispose.</summary>
-		public static Server WebStub(string dataDir)
+		/// <summary>
+		/// The web stand-in serving dataDir, or a copy of it with text added to some of its files
+		/// (file, text, ...); the program's requests go to it until Dispose.
+		/// </summary>
+		public static Server WebStub(string dataDir, params string[] fileAndAddedText)
 		{
-			Server stub = new Server("python3", "stubs/webstub/webstub.py 0 " + dataDir);
+			string data = dataDir;
+			if (fileAndAddedText.Length > 0)
+			{
+				data = Path.Combine(Path.GetTempPath(), "zalririx-webstub-" + Guid.NewGuid().ToString("N"));
+				string source = Path.Combine(root(), dataDir);
+				foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+				{
+					string copy = Path.Combine(data, file.Substring(source.Length + 1));
+					Directory.CreateDirectory(Path.GetDirectoryName(copy));
+					File.Copy(file, copy);
+				}
+				for (int i = 0; i < fileAndAddedText.Length; i += 2)
+					File.AppendAllText(Path.Combine(data, fileAndAddedText[i]), fileAndAddedText[i + 1]);
+			}
+			Server stub = new Server("python3", "stubs/webstub/webstub.py 0 " + data);
 			IWebProxy before = WebRequest.DefaultWebProxy;
-			stub.Restore = () => WebRequest.DefaultWebProxy = before;
+			stub.Restore = () =>
+			{
+				WebRequest.DefaultWebProxy = before;
+				if (data != dataDir)
+					Directory.Delete(data, true);
+			};
 			string line = stub.Printed("listening on"); // "webstub listening on 127.0.0.1:PORT"
 			if (line == null)
 			{
@@ -287,7 +309,7 @@ namespace ZalriRix.Tests
 			public string[] Opened(int count)
 			{
 				string log = Path.Combine(bin, "opened");
-				for (int wait = 0; wait < 100 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); wait++)
+				for (int wait = 0; wait < 100 && count > 0 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); wait++)
 					Thread.Sleep(100);
 				return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
 			}

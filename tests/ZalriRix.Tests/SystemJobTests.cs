@@ -91,27 +91,52 @@ namespace ZalriRix.Tests
 			}
 		}
 
+		/// <summary>
+		/// One tick of the system jobs, then a click on the middle of the notification it shows;
+		/// returns the notification's title.
+		/// </summary>
+		private static string tickAndClickTheNews()
+		{
+			string title = null;
+			CommonResource.UserIsWarnedForUpdate = true;
+			UiThread.Run(() =>
+			{
+				tick();
+				title = UiThread.Field<string>(notifier, "titleText");
+				UiThread.Pump(800);
+				Rectangle content = UiThread.Field<Rectangle>(notifier, "contentRectangle");
+				Point at = notifier.PointToScreen(new Point(content.X + content.Width / 2, content.Y + content.Height / 2));
+				Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1");
+				UiThread.Pump(1500);
+			});
+			return title;
+		}
+
 		[Fact]
 		public void UnreadNewsIsShownOnceAndItsClickOpensItsSite()
 		{
 			Settings.RevenueNotificationState = 1;
-			CommonResource.UserIsWarnedForUpdate = true;
 			using (Harness.Opener opener = new Harness.Opener())
 			{
-				string title = null;
-				UiThread.Run(() =>
-				{
-					tick();
-					title = UiThread.Field<string>(notifier, "titleText");
-					UiThread.Pump(800);
-					Rectangle content = UiThread.Field<Rectangle>(notifier, "contentRectangle");
-					Point at = notifier.PointToScreen(new Point(content.X + content.Width / 2, content.Y + content.Height / 2));
-					Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1");
-					UiThread.Pump(1500);
-				});
-				Assert.Equal("Version 1.1 is out", title);
+				Assert.Equal("Version 1.1 is out", tickAndClickTheNews());
 				Assert.Equal(1, Settings.FinalReadNewsNo);
 				Assert.Equal("http://www.product-home.example/news/", opener.Opened(1).Single());
+			}
+		}
+
+		[Fact]
+		public void ANewsSiteThatIsNoWebAddressIsNotOpened()
+		{
+			Settings.RevenueNotificationState = 1;
+			Settings.FinalReadNewsNo = 1;
+			using (Harness.WebStub("stubs/webstub/example", "home/news/NewsInfo.txt", "FNL 2\n", "home/news/AffNews2.xml",
+				"<NEWS><ITEM><VALID>T</VALID><EXPIREDATE>2099-12-31</EXPIREDATE><TITLE>Release notes</TITLE>" +
+				"<EXPLAINATION>Click to read them.</EXPLAINATION><RELATEDSITE>/usr/share/doc/zalririx/notes.txt</RELATEDSITE></ITEM></NEWS>"))
+			using (Harness.Opener opener = new Harness.Opener())
+			{
+				Assert.Equal("Release notes", tickAndClickTheNews());
+				Assert.Equal(2, Settings.FinalReadNewsNo);
+				Assert.Empty(opener.Opened(0));
 			}
 		}
 	}

@@ -43,6 +43,25 @@ namespace ZalriRix.Tests
 		}
 
 		[Fact]
+		public void ATableNestedInTheLastTableOfThePageKeepsTheRowsAfterIt()
+		{
+			// CJ's report table, the page's last, with a table nested in a merchant cell
+			DataTable rows = decode("CJ", 1,
+				"<html><body>\n<table><tr><td>Menu</td></tr></table>\n<table class=\"report\">\n" +
+				"<tr><td colspan=\"5\">Commissions</td></tr>\n" +
+				"<tr><th>Id</th><th>Merchant</th><th>Commission</th><th>Sales</th><th>Clicks</th></tr>\n" +
+				"<tr><td>1</td><td><table><tr><td>Gadget Hub</td></tr></table></td><td>$20.00</td><td>1</td><td>400</td></tr>\n" +
+				"<tr><td>2</td><td>Kitchen Corner</td><td>$12.40</td><td>0</td><td>45</td></tr>\n" +
+				"<tr><td></td><td>Total</td><td>$32.40</td><td>1</td><td>445</td></tr>\n</table>\n</body></html>");
+
+			Assert.Equal(2, rows.Rows.Count);
+			Assert.Equal("Gadget Hub", rows.Rows[0]["MERCHANT"]);
+			Assert.Equal(400, rows.Rows[0]["CLICK"]);
+			Assert.Equal("Kitchen Corner", rows.Rows[1]["MERCHANT"]);
+			Assert.Equal(12.4, (double)rows.Rows[1]["COMMISION"], 6);
+		}
+
+		[Fact]
 		public void TheLastTableIsReadWithDecimalCommasAndAnUnreadableAmountIsZero()
 		{
 			// AW report 2: last table, 2 header rows, no footer, merchant 1, clicks 2, commission 4

@@ -23,6 +23,8 @@ namespace ZalriRix.BusinessLogic
 			private System.Windows.Forms.Timer progressTimer;					
             private string  DateRetrieves = string.Empty;
             private bool CreateDebugFiles = false;
+            // The accounts whose data could not be read or saved in this run, with the reason.
+            private string FailedNetworks = string.Empty;
 
             
             public BusinessDirector() { }
@@ -118,6 +120,7 @@ namespace ZalriRix.BusinessLogic
                 // Recorded at the start of the run, so the scheduling waits in Ready are measured
                 // from when the run began.
                 Settings.updateTime = DateTime.Now;
+                FailedNetworks = string.Empty;
 
                 foreach (DateTime aDate in queryDateList)
                 if (aDate >= BaseDate)
@@ -167,6 +170,9 @@ namespace ZalriRix.BusinessLogic
                 UIController.displayStatusIcon(statusIcon.activity_idle);
                 UIController.clearUserMessage();
                 UIController.clearActivityMessage();
+                // A failed account stays reported in the status bar after the run.
+                if (FailedNetworks != string.Empty)
+                    Status = "Not retrieved:" + FailedNetworks;
                 
             }
 		    /// <summary>
@@ -203,12 +209,13 @@ namespace ZalriRix.BusinessLogic
                 NetworkReaderDirector netDirector = new NetworkReaderDirector();
                 TableParser aTableParser = new TableParser();
                 NetworkCommision aNetworkCommision = new NetworkCommision();
-
+                string NetworkName = NET_ID;
                 
                 try
                 {
                     Network aNetwork = new Network();
                     DataRow aUserNetworkRow = aNetwork.getRegisteredNetwork(RNCode).Rows[0];
+                    NetworkName = aUserNetworkRow["NETWORKNAME"].ToString();
 
                     Status = "Retrieving(" + aUserNetworkRow["NETWORKNAME"].ToString() + ")";
 
@@ -232,11 +239,14 @@ namespace ZalriRix.BusinessLogic
                         aNetworkCommision.saveNetworkCommisionTable(RNCode, NET_ID, CurrencySymbol, CurrencyAmount, Date2, source);
                         source.Dispose();
                     }
+                    else
+                        FailedNetworks += " " + NetworkName + " (" + reportResponseList[0].ToString() + ")";
                     
                     Status = "Completed (" + aUserNetworkRow["NETWORKNAME"].ToString() + ")";
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    FailedNetworks += " " + NetworkName + " (" + ex.Message + ")";
                 }
             }
 

@@ -16,7 +16,7 @@ namespace ZalriRix.BusinessLogic
 		private string FetchWebPageData(string currencyURL, ArrayList paramList)
 		{
 			//Initialize the security protocol
-			ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 			
 			string WebPageText = string.Empty;
 			
@@ -156,7 +156,7 @@ namespace ZalriRix.BusinessLogic
 
 			ArrayList queryArgs = new ArrayList();
 			queryArgs.Add("cgi=famescript");
-			queryArgs.Add("ExchangeRates_dateclause==ExchangeRatesByDates");
+			queryArgs.Add("ExchangeRates_dateclause=ExchangeRatesByDates");
 			queryArgs.Add("famescript_html_template=exchconvert10y-nojs.html");
 			queryArgs.Add("exchangeRates_frequency=business");
 			queryArgs.Add("exchangeRates_replace_ND");

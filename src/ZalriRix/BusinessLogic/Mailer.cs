@@ -67,7 +67,11 @@ namespace ZalriRix.BusinessLogic
                     string aHTML = summaryReport.prepareRevenueOverviewHTML(revenueDate);
                     return SendMail("Revenue Overview " + revenueDate.ToShortDateString(), aHTML);
                 }
-                catch { return false; }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message.ToString());
+                    return false;
+                }
             }
         }
     }

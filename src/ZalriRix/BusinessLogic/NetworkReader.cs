@@ -88,8 +88,8 @@ namespace ZalriRix.BusinessLogic
 			foreach (DataRow myLoginParamRow in loginParamList) 
 			{
 				string myParamText = myLoginParamRow["PARAMETER"].ToString() + "=" + myLoginParamRow["VALUE"].ToString();
-				myParamText = myParamText.Replace("<USERNAME>", aUSERNAME);
-				myParamText = myParamText.Replace("<PASSWORD>", aUSERPASSWORD);
+				myParamText = myParamText.Replace("<USERNAME>", WebPageReader.UrlEncodeUnicode(aUSERNAME));
+				myParamText = myParamText.Replace("<PASSWORD>", WebPageReader.UrlEncodeUnicode(aUSERPASSWORD));
 				theNetworkDef.loginParamList.Add(myParamText);
 			}
 			
@@ -193,7 +193,7 @@ namespace ZalriRix.BusinessLogic
 		public override ArrayList FetchWebPageData(NetworkDefinitionList netDefinitionList)
 		{
 			//Initialize the security protocol
-			ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
 			ArrayList resultSet = new ArrayList();
 			string WebPageText = string.Empty;
@@ -226,7 +226,7 @@ namespace ZalriRix.BusinessLogic
 		public override ArrayList FetchWebPageData(NetworkDefinitionList netDefinitionList)
 		{
 			//Initialize the security protocol
-			ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 			
 			ArrayList resultSet = new ArrayList();
 			string WebPageText = string.Empty;
@@ -251,7 +251,13 @@ namespace ZalriRix.BusinessLogic
 				int indexOfNextRecordsLink = WebPageText.IndexOf(">Next<") + 1;
 				int indexOfHref = WebPageText.LastIndexOf("href", indexOfNextRecordsLink);
 				int indexOfStartNum = WebPageText.IndexOf("startNum", indexOfHref);
+				// A link without the start number or the "&" after it ends the paging; the pages
+				// read so far are kept.
+				if (indexOfStartNum < 0)
+					break;
 				int indexIndexOfEnd = WebPageText.IndexOf("&", indexOfStartNum);
+				if (indexIndexOfEnd < 0)
+					break;
 				string url_part = 	WebPageText.Substring(indexOfStartNum, indexIndexOfEnd - indexOfStartNum);
 				string nextparamList = reportParamList + "&" + url_part;			
 				WebPageText = GetResponse(netDefinitionList.reportURL + "?" + nextparamList, aspCookieContainer, null);
@@ -269,7 +275,13 @@ namespace ZalriRix.BusinessLogic
 				int indexOfNextRecordsLink = WebPageText.IndexOf(">Next<") + 1;
 				int indexOfHref = WebPageText.LastIndexOf("href", indexOfNextRecordsLink);
 				int indexOfStartNum = WebPageText.IndexOf("startNum", indexOfHref);
+				// A link without the start number or the "&" after it ends the paging; the pages
+				// read so far are kept.
+				if (indexOfStartNum < 0)
+					break;
 				int indexIndexOfEnd = WebPageText.IndexOf("&", indexOfStartNum);
+				if (indexIndexOfEnd < 0)
+					break;
 				string url_part = 	WebPageText.Substring(indexOfStartNum, indexIndexOfEnd - indexOfStartNum);
 				string nextparamList = reportParamList2 + "&" + url_part;
 				WebPageText = GetResponse(netDefinitionList.reportURL2 + "?" + nextparamList, aspCookieContainer, null);
@@ -285,7 +297,7 @@ namespace ZalriRix.BusinessLogic
 		public override ArrayList FetchWebPageData(NetworkDefinitionList netDefinitionList)
 		{
 			//Initialize the security protocol
-			ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 			
 			ArrayList resultSet = new ArrayList();
 			string WebPageText = string.Empty;
@@ -320,7 +332,7 @@ namespace ZalriRix.BusinessLogic
 		public override ArrayList FetchWebPageData(NetworkDefinitionList netDefinitionList)
 		{
 			//Initialize the security protocol
-			ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3;
+			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
 			ArrayList resultSet = new ArrayList();
 			string WebPageText = string.Empty;

@@ -151,10 +151,11 @@ namespace ZalriRix.BusinessLogic
                     tableStartPos = htmlCode.ToString().IndexOf("<table", startPos);
                     tableEndPos = htmlCode.ToString().IndexOf("</table>", startPos);
 
-                    // When no more tables open, tableEndPos is the next close tag.
-                    if (tableStartPos == -1)
+                    // When no more tables open and none is left open inside, tableEndPos is the
+                    // table's own close tag; a nested table still open is closed first.
+                    if (tableStartPos == -1 && blackCount == 0)
                         blackCount = -1;
-                    else if (tableStartPos > tableEndPos)
+                    else if (tableStartPos == -1 || tableStartPos > tableEndPos)
                     {
                         blackCount--;
                         startPos = tableEndPos + 8;

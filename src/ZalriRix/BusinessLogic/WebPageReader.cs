@@ -16,7 +16,7 @@ namespace ZalriRix.BusinessLogic
 		{
 		}
 
-		protected static string UrlEncodeUnicode(string str)
+		protected internal static string UrlEncodeUnicode(string str)
 		{
 			if (str == null)
 				return null;
@@ -155,19 +155,25 @@ namespace ZalriRix.BusinessLogic
 
 		private string readPage(HttpWebRequest request)
 		{
+			WebResponse myResponse = null;
 			try
 			{
-				StreamReader myStreamReader = new StreamReader(request.GetResponse().GetResponseStream());
+				myResponse = request.GetResponse();
+				StreamReader myStreamReader = new StreamReader(myResponse.GetResponseStream());
 
 				string outputText = myStreamReader.ReadToEnd();
 				myStreamReader.Close();
-				request.GetResponse().Close();
 				return outputText;
 
 			}
 			catch (Exception e)
 			{
 				return "ERROR:" + e.Message.ToString();
+			}
+			finally
+			{
+				if (myResponse != null)
+					myResponse.Close();
 			}
 
 		}

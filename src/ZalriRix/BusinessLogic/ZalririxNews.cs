@@ -31,9 +31,10 @@ namespace ZalriRix.BusinessLogic
 		private void readFinalNewsNo()
 		{
 			//Get the final release number from home site
+			Stream remoteStream = null;
 			try
 			{
-				Stream remoteStream = homeClient.OpenRead(homeLink + "NewsInfo.txt");
+				remoteStream = homeClient.OpenRead(homeLink + "NewsInfo.txt");
 				StreamReader streamReader = new StreamReader(remoteStream);
 				string strLine;
 				do
@@ -52,11 +53,15 @@ namespace ZalriRix.BusinessLogic
 					}
 				}
 				while (strLine != null);
-				remoteStream.Close();
 			}
 			catch
 			{
 				FinalNewsNo = 0;
+			}
+			finally
+			{
+				if (remoteStream != null)
+					remoteStream.Close();
 			}
 		}
 
@@ -78,9 +83,10 @@ namespace ZalriRix.BusinessLogic
 		
 		private void DisplayNews(int DisplayNewsNo)
 		{
+			Stream remoteStream = null;
 			try
 			{
-				Stream remoteStream = homeClient.OpenRead(homeLink + "AffNews" + DisplayNewsNo + ".xml");
+				remoteStream = homeClient.OpenRead(homeLink + "AffNews" + DisplayNewsNo + ".xml");
 				StreamReader streamReader = new StreamReader(remoteStream);
 				string xmlNewsFile = streamReader.ReadToEnd();
 
@@ -102,12 +108,21 @@ namespace ZalriRix.BusinessLogic
 			catch
 			{
 			}
+			finally
+			{
+				if (remoteStream != null)
+					remoteStream.Close();
+			}
 
 		}
 
 		private void OpenWebSite(object sender, EventArgs e)
 		{
-			Common.Win32.ShellExecute(0, "OPEN", activeSite, string.Empty, string.Empty, 1);
+			// Only a web page is opened: a related site that is no http or https address is not
+			// handed to the shell.
+			Uri site;
+			if (Uri.TryCreate(activeSite, UriKind.Absolute, out site) && (site.Scheme == Uri.UriSchemeHttp || site.Scheme == Uri.UriSchemeHttps))
+				Common.Win32.ShellExecute(0, "OPEN", site.AbsoluteUri, string.Empty, string.Empty, 1);
 		}
 	}
 }

@@ -55,9 +55,10 @@ namespace ZalriRix.BusinessLogic
 		private static void readLatestVersion()
 		{
 			//Get the latest version data from home site
+			Stream remoteStream = null;
 			try
 			{
-				Stream remoteStream = homeClient.OpenRead(homeLink + "version.txt");
+				remoteStream = homeClient.OpenRead(homeLink + "version.txt");
 				StreamReader streamReader = new StreamReader(remoteStream);
 				string strLine;
 				do
@@ -88,11 +89,15 @@ namespace ZalriRix.BusinessLogic
 						}
 				}
 				while (strLine != null);
-				remoteStream.Close();
 			}
 			catch
 			{
 				LatestReleaseNo = 0;
+			}
+			finally
+			{
+				if (remoteStream != null)
+					remoteStream.Close();
 			}
 
 		}
@@ -131,6 +136,7 @@ namespace ZalriRix.BusinessLogic
 					}
 					catch
 					{
+						UIController.popUserMessage("Could not download update.");
 					}
 					finally
 					{
