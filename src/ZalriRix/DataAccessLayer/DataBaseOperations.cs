@@ -5,7 +5,8 @@ using FirebirdSql.Data.FirebirdClient;
 namespace ZalriRix.DataAccessLayer
 {
 	/// <summary>
-	/// Runs the controllers' SQL on the one connection that the given connection manager names.
+	/// Runs the controllers' SQL on the one connection that the given connection manager names,
+	/// one statement at a time: the forms' thread and the retrieval's thread share it.
 	/// </summary>
 	public class DataBaseOperations
 	{
@@ -20,8 +21,9 @@ namespace ZalriRix.DataAccessLayer
 		public DataSet selectSQL(string sql)
 		{
 			DataSet dataSet = new DataSet();
-			using (FbDataAdapter adapter = new FbDataAdapter(sql, connectionObject))
-				adapter.Fill(dataSet);
+			lock (connectionObject)
+				using (FbDataAdapter adapter = new FbDataAdapter(sql, connectionObject))
+					adapter.Fill(dataSet);
 			return dataSet;
 		}
 
@@ -33,8 +35,9 @@ namespace ZalriRix.DataAccessLayer
 		{
 			try
 			{
-				using (FbCommand command = new FbCommand(sql, connectionObject))
-					command.ExecuteNonQuery();
+				lock (connectionObject)
+					using (FbCommand command = new FbCommand(sql, connectionObject))
+						command.ExecuteNonQuery();
 				return true;
 			}
 			catch (FbException)

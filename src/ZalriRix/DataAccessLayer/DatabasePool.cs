@@ -16,9 +16,12 @@ namespace ZalriRix.DataAccessLayer
         public static void refreshConnections()
         {
 			// Closes and reopens the single shared connection that every controller uses through
-			// dataPool.
-			_dataPool.connectionObject.Close();
-            _dataPool.connectionObject.Open();
+			// dataPool. The connection's lock keeps another thread's command from running meanwhile.
+			lock (_dataPool.connectionObject)
+			{
+				_dataPool.connectionObject.Close();
+				_dataPool.connectionObject.Open();
+			}
         }
         
 		/// <summary>
