@@ -156,6 +156,12 @@ namespace ZalriRix.Tests
 			var kept = new List<string>();
 			UiThread.Run(() =>
 			{
+				// notifications were off: ticking the box alone turns on its first choice
+				OptionsForm first = UIController.optionsForm;
+				first.Show();
+				UiThread.Field<CheckEdit>(first, "cbRevenueNotification").Checked = true;
+				UiThread.Raise(first, "OKBtn_Click");
+				kept.Add("notification " + Settings.RevenueNotificationState);
 				for (int save = 0; save < 2; save++)
 				{
 					OptionsForm options = UIController.optionsForm;
@@ -177,7 +183,7 @@ namespace ZalriRix.Tests
 				kept.Add(UiThread.Field<ImageComboBoxEdit>(dialog, "cbCurrency").Text);
 				return DialogResult.Cancel;
 			});
-			Assert.Equal(new[] { "EUR 1", "USD 0", "US Dollar", "US Dollar" }, kept);
+			Assert.Equal(new[] { "notification 1", "EUR 1", "USD 0", "US Dollar", "US Dollar" }, kept);
 			Assert.Equal(2, Settings.RevenueNotificationState);
 			Assert.Equal(60, Settings.DataRetrieveFrequency);
 		}
@@ -188,18 +194,26 @@ namespace ZalriRix.Tests
 			int port;
 			using (Harness.Server receiver = Harness.MailReceiver(out port))
 			{
+				string loadedPort = null;
+				int storedPort = 0;
 				List<string> shown = UiThread.Run(() =>
 				{
 					OptionsForm options = UIController.optionsForm;
 					options.Show();
+					TextEdit portBox = UiThread.Field<TextEdit>(options, "eSMTPPort");
+					loadedPort = portBox.Text;
 					UiThread.Field<CheckEdit>(options, "cbActivateMailer").Checked = true;
 					UiThread.Field<TextEdit>(options, "eSMTPServer").Text = "127.0.0.1";
-					UiThread.Field<TextEdit>(options, "eSMTPPort").Text = port.ToString();
+					portBox.Text = port.ToString();
 					UiThread.Field<TextEdit>(options, "eMailFromAddress").Text = "me@example.com";
 					UiThread.Raise(options, "btnTest_Click");
-					options.Close();
+					// the port typed back after the test is the one OK keeps
+					portBox.Text = loadedPort;
+					UiThread.Raise(options, "OKBtn_Click");
+					storedPort = Settings.MailSMTPPort;
 				}, (dialog, text) => DialogResult.OK);
 				Assert.Contains("Test mail send succesfully!", Assert.Single(shown));
+				Assert.Equal(loadedPort, storedPort.ToString());
 				Assert.NotNull(receiver.Printed("Subject: Zalririx Test Mail"));
 				Assert.Contains(receiver.Lines, line => line.Contains("To: <me@example.com>"));
 			}

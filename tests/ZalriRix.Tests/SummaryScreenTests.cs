@@ -161,7 +161,7 @@ namespace ZalriRix.Tests
 			Func<DateTime, string> date = d => d.ToShortDateString();
 			Assert.Equal(new string[] { "2.00 EUR", "10", "20.00", date(today) }, periods[0]);
 			Assert.Equal(new string[] { "5.00 EUR", "30", "16.67", date(today.AddDays(-6)) + " - " + date(today) }, periods[2]);
-			Assert.Equal(new string[] { "17.00 EUR", "100", "17.00", date(today.AddDays(-30)) + " - " + date(today) }, periods[4]);
+			Assert.Equal(new string[] { "17.00 EUR", "100", "17.00", date(today.AddDays(-29)) + " - " + date(today) }, periods[4]);
 
 			// this week runs from its Monday, this month from its 1st
 			DateTime monday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));

@@ -129,7 +129,7 @@ namespace ZalriRix.Common
 
 		public static string GenerateTempFileName( string Extension )
 		{
-			return ApplicationTempFolder + @"\" + DateTime.Now.ToString("ddMMyyhhmmss") + "." + Extension;
+			return ApplicationTempFolder + @"\" + DateTime.Now.ToString("ddMMyyHHmmssfff") + "." + Extension;
 		}
 
 		#endregion

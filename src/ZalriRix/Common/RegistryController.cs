@@ -15,7 +15,14 @@ namespace ZalriRix.Common
 			{
 				RegistryKey rk = Registry.CurrentUser;
 				rk= rk.OpenSubKey( applicationRegPath, true );
-				return rk.GetValue(regKey, String.Empty).ToString();
+				try
+				{
+					return rk.GetValue(regKey, String.Empty).ToString();
+				}
+				finally
+				{
+					rk.Close();
+				}
 			}
 			catch { return String.Empty; }
 		}
@@ -25,10 +32,16 @@ namespace ZalriRix.Common
 			try
 			{
 				RegistryKey rk = Registry.CurrentUser;
-				rk.CreateSubKey( applicationRegPath );
+				rk.CreateSubKey( applicationRegPath ).Close();
 				rk = rk.OpenSubKey( applicationRegPath, true );
-				rk.SetValue( regKey, regValue );
-				rk.Close();
+				try
+				{
+					rk.SetValue( regKey, regValue );
+				}
+				finally
+				{
+					rk.Close();
+				}
 			}
 			catch{}
 		}

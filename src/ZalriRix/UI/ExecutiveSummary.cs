@@ -258,7 +258,8 @@ namespace ZalriRix.UI
 					d1=new DateTime(DateTime.Today.Year,DateTime.Today.Month,1);
 					break;
 				case 4:
-					d1=DateTime.Today.AddDays(-30);
+					// Minus 29 keeps today inside a 30-day window, as the 7-day case does.
+					d1=DateTime.Today.AddDays(-29);
 					break;
 				default:
 					d1=DateTime.Today;

@@ -877,9 +877,9 @@ namespace ZalriRix.UI
 			cbHour.Tag							= Settings.MailHour;
 
 			// A state of 0 means notifications are off; any other value is the chosen radio item,
-			// 1 or 2.
+			// 1 or 2. When they are off, the first item is chosen for the box being ticked.
 			cbRevenueNotification.Checked		= !(Settings.RevenueNotificationState==0);
-			rgNotification.EditValue			= Settings.RevenueNotificationState;
+			rgNotification.EditValue			= Settings.RevenueNotificationState==0 ? 1 : Settings.RevenueNotificationState;
 
 			cbNewsAndUpdates.Checked			= Settings.NotifyNewsAndUpdates;
 			cbNewsAndUpdates.Tag				= Settings.NotifyNewsAndUpdates;
@@ -1021,8 +1021,10 @@ namespace ZalriRix.UI
 		private void btnTest_Click(object sender, System.EventArgs e)
 		{
 			// Saves first, so the values on screen are stored before the send. A changed currency
-			// also asks for confirmation here, and Cancel afterwards does not undo any of it.
+			// also asks for confirmation here, and Cancel afterwards does not undo any of it. The
+			// stored values and their Tags are loaded again, so OK saves what changes after this.
 			SaveSettings();
+			Settings_Load(null,null);
 			// The form stays disabled while the send runs, and the button text is put back after
 			// the result is shown.
 			this.Enabled=false;

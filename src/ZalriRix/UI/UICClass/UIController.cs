@@ -96,8 +96,8 @@ namespace ZalriRix.UI.UICClass {
 		private static void formResize(Object sender, EventArgs e) 
 		{
 			// Keeps the active form filling its parent. Parent is set by showFormInControl, so
-			// this assumes the form was shown through it.
-			if (applicationActiveForm != null) {												
+			// this assumes the form was shown through it; a closed (disposed) form has none.
+			if (applicationActiveForm != null && !applicationActiveForm.IsDisposed) {												
 				applicationActiveForm.Top = 0;
 				applicationActiveForm.Left = 0;
 				applicationActiveForm.Width = applicationActiveForm.Parent.Width;
