@@ -783,6 +783,8 @@ namespace ZalriRix.UI
             if (gvRevenueOverview.GetSelectedRows() != null && gvRevenueOverview.GetSelectedRows().Length > 0)
             {
                 // With multi-select, only the first selected row drives the details.
+                // The TOTAL row's RNCODE (-1) asks for every network, so it shows the details of
+                // them all.
                 DataRow rw = gvRevenueOverview.GetDataRow(gvRevenueOverview.GetSelectedRows()[0]);
                 lblNetworkName.Text = rw["NETWORKNAME"].ToString() + " details...";
                 gcDetailReportDays.DataSource = networkCommision.getCommisionTable((int)rw["RNCODE"], queryDate1.DateTime, queryDate2.DateTime, cbGroup.EditValue.ToString());
