@@ -36,11 +36,9 @@ namespace System.Drawing
 			byte[] pointTypes = (byte[]) s_quadrilateralPointTypes.Clone();
 			if (toClose)
 			{
-				byte[] pts;
-				pts = pointTypes;
 				// Flagging the last point closes the subpath, so drawing joins point4 back to
 				// point1.
-				pts[3] = (byte)(pts[3] | (byte)PathPointType.CloseSubpath);
+				pointTypes[3] = (byte)(pointTypes[3] | (byte)PathPointType.CloseSubpath);
 			}
 			m_path =  new GraphicsPath(new PointF[] {point1, point2, point3, point4}, pointTypes);
 		}
