@@ -17,9 +17,9 @@ namespace System.Drawing.PieChart
 			System.Diagnostics.Debug.Assert(correctionFactor <= 1 && correctionFactor >= -1);
 			if (correctionFactor == 0)
 				return color;
-			float red = (float)color.R; 
-			float green = (float)color.G; 
-			float blue = (float)color.B;
+			float red = color.R; 
+			float green = color.G; 
+			float blue = color.B;
         
 			if (correctionFactor < 0) 
 			{ 
