@@ -63,8 +63,7 @@ namespace FirebirdSql.Data.Common
 
 		internal Charset Add(int id, string charset, int bytesPerCharacter, string systemCharset)
 		{
-			Charset tmp = new Charset(id, charset, bytesPerCharacter, systemCharset);
-			return this.Add(tmp);
+			return this.Add(new Charset(id, charset, bytesPerCharacter, systemCharset));
 		}
 
 		internal Charset Add(Charset charset)
