@@ -70,7 +70,6 @@ namespace ZalriRix.BusinessLogic
 
             //Create a string builder instance and load the html code				                
             System.Text.StringBuilder htmlCode;
-            int CurrencyType;
             int tableNo, headerLines, footerLines;
             int merchantColumn, clickColumn, commisionColumn;
             string galleryHTML;
@@ -83,10 +82,9 @@ namespace ZalriRix.BusinessLogic
             foreach (pageResponse aResponse in htmlCodeList)
             {
                 htmlCode = new StringBuilder(aResponse.pageHTML);
-                CurrencyType = aResponse.reportNo;
 
                 Network aNetwork = new Network();
-                System.Data.DataRow aNetworkRow = aNetwork.getRepositoryReportDefinitionList(networkID, CurrencyType);
+                System.Data.DataRow aNetworkRow = aNetwork.getRepositoryReportDefinitionList(networkID, aResponse.reportNo);
 
                 tableNo = System.Convert.ToInt32(aNetworkRow["TNUM"]);
                 headerLines = System.Convert.ToInt32(aNetworkRow["HLC"]);
