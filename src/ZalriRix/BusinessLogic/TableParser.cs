@@ -75,7 +75,7 @@ namespace ZalriRix.BusinessLogic
             string galleryHTML;
             int startPos;
             int endPos;
-            int blackCount;
+            int blockCount;
             int tableEndPos;
             int tableStartPos;
 
@@ -142,25 +142,25 @@ namespace ZalriRix.BusinessLogic
                 //Find the first ending position of a table (nested tables occupy the block)
                 startPos = 2;
                 tableEndPos = 0;
-                blackCount = 0;
+                blockCount = 0;
 
-                while (blackCount >= 0)
+                while (blockCount >= 0)
                 {
                     tableStartPos = htmlCode.ToString().IndexOf("<table", startPos);
                     tableEndPos = htmlCode.ToString().IndexOf("</table>", startPos);
 
                     // When no more tables open and none is left open inside, tableEndPos is the
                     // table's own close tag; a nested table still open is closed first.
-                    if (tableStartPos == -1 && blackCount == 0)
-                        blackCount = -1;
+                    if (tableStartPos == -1 && blockCount == 0)
+                        blockCount = -1;
                     else if (tableStartPos == -1 || tableStartPos > tableEndPos)
                     {
-                        blackCount--;
+                        blockCount--;
                         startPos = tableEndPos + 8;
                     }
                     else //(tableStartPos <= tableEndPos)
                     {
-                        blackCount++;
+                        blockCount++;
                         startPos = tableStartPos + 5;
                     }
                 }
@@ -223,8 +223,8 @@ namespace ZalriRix.BusinessLogic
                 startPos = 0;
                 string earlierDecimalCharacter;
                 earlierDecimalCharacter = string.Empty;
-                string negatedImpostorCharacter;
-                negatedImpostorCharacter = string.Empty;
+                string groupingCharacter;
+                groupingCharacter = string.Empty;
 
                 //Process the required rows
                 for (int i = 1; i <= RowCount; i++)
@@ -289,9 +289,9 @@ namespace ZalriRix.BusinessLogic
                             earlierDecimalCharacter = ".";
 
                         if (earlierDecimalCharacter.Equals(","))
-                            negatedImpostorCharacter = ".";
+                            groupingCharacter = ".";
                         else
-                            negatedImpostorCharacter = ",";
+                            groupingCharacter = ",";
                     }
 
                     DataRow aRow = networkRevenue.NewRow();
@@ -301,12 +301,12 @@ namespace ZalriRix.BusinessLogic
 
                     // The grouping mark is removed, and the decimal mark is then changed to the
                     // current culture's separator, so that Convert parses it under that culture.
-                    clickStr = clickStr.Replace(negatedImpostorCharacter, string.Empty);
+                    clickStr = clickStr.Replace(groupingCharacter, string.Empty);
                     try { toClick = System.Convert.ToInt32(clickStr); }
                     catch { toClick = 0; }
 
 
-                    commisionStr = commisionStr.Replace(negatedImpostorCharacter, string.Empty);
+                    commisionStr = commisionStr.Replace(groupingCharacter, string.Empty);
                     commisionStr = commisionStr.Replace(earlierDecimalCharacter, System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 
                     // A value that cannot be parsed is stored as 0 rather than dropping the row.
