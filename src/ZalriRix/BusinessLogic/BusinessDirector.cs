@@ -140,8 +140,8 @@ namespace ZalriRix.BusinessLogic
 
                     
                     //Collect network list for current user                    
-                    Network aNetow = new Network();
-                    DataRow[] networkList = aNetow.getActiveRegisteredNetworkList();
+                    Network aNetwork = new Network();
+                    DataRow[] networkList = aNetwork.getActiveRegisteredNetworkList();
                     int processedCount = 0;
                     foreach (DataRow NetworkRow in networkList)
                     {
