@@ -40,13 +40,13 @@ namespace ZalriRix.BusinessLogic
 				{
 					sb.Append("%u");
 					
-					ch = (int) (c >> 12);
+					ch = c >> 12;
 					sb.Append(hexChars[ch & 0x0F]);
-					ch = (int) ((c >> 8) & 0x0F);
+					ch = (c >> 8) & 0x0F;
 					sb.Append(hexChars[ch & 0x0F]);
-					ch = (int) ((c >> 4) & 0x0F);
+					ch = (c >> 4) & 0x0F;
 					sb.Append(hexChars[ch & 0x0F]);
-					ch = (int) (c &0x0F);
+					ch = c &0x0F;
 					sb.Append(hexChars[ch ]);
 				}
 				else if (((c >= '0' && c <= '9') ||
@@ -56,9 +56,9 @@ namespace ZalriRix.BusinessLogic
 						  c == '.' ||  c == '*' )==false)
 				{
 					sb.Append('%');					
-					ch = (int) (c/16);
+					ch = c/16;
 					sb.Append(hexChars[ch]);
-					ch = (int) (c%16);
+					ch = c%16;
 					sb.Append(hexChars[ch]);
 				}
 				else
