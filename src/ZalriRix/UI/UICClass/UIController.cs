@@ -131,7 +131,7 @@ namespace ZalriRix.UI.UICClass {
 			// added.
 			formResize(null, null);
 			// Notifies the main window that aForm is now the displayed screen, passing its handle.
-			Win32.SendMessage((int)ApplicationMainForm.Handle, 1024u, 102, (int)aForm.Handle);
+			Win32.SendMessage((int)ApplicationMainForm.Handle, Win32.WM_USER, 102, (int)aForm.Handle);
 		}
 
 
