@@ -878,8 +878,8 @@ namespace ZalriRix.UI
 
 			// A state of 0 means notifications are off; any other value is the chosen radio item,
 			// 1 or 2. When they are off, the first item is chosen for the box being ticked.
-			cbRevenueNotification.Checked		= !(Settings.RevenueNotificationState==0);
-			rgNotification.EditValue			= Settings.RevenueNotificationState==0 ? 1 : Settings.RevenueNotificationState;
+			cbRevenueNotification.Checked		= !(Settings.RevenueNotificationState==RevenueNotificationState.OFF);
+			rgNotification.EditValue			= Settings.RevenueNotificationState==RevenueNotificationState.OFF ? 1 : Settings.RevenueNotificationState;
 
 			cbNewsAndUpdates.Checked			= Settings.NotifyNewsAndUpdates;
 			cbNewsAndUpdates.Tag				= Settings.NotifyNewsAndUpdates;
@@ -968,7 +968,7 @@ namespace ZalriRix.UI
 			}
 			// notification settings
 			if(!cbRevenueNotification.Checked)
-				Settings.RevenueNotificationState=0;
+				Settings.RevenueNotificationState=RevenueNotificationState.OFF;
 			else
 				Settings.RevenueNotificationState=Convert.ToInt32(rgNotification.EditValue.ToString());
 
