@@ -686,7 +686,7 @@ namespace ZalriRix.UI
             outTotRow["CLICKTOTAL"] = ClickTotal.ToString();
             // EPC here is 100 × income / clicks. For example, income 50 over 200 clicks gives 25.
             // With no clicks it is set to 0 rather than dividing by zero.
-            if (ClickTotal > 0) outTotRow["EPC"] = (double)(100 * IncomeTotal / ClickTotal);
+            if (ClickTotal > 0) outTotRow["EPC"] = 100 * IncomeTotal / ClickTotal;
             else outTotRow["EPC"] = 0;
             // Inserted first so the total heads the grid. Sorting is switched off so it stays
             // there.
