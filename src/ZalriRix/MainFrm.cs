@@ -222,24 +222,19 @@ namespace ZalriRix
                 if ((Settings.PasswordProtectionIsActive)
                     && (!CommonResource.ApplicationIsLocked))
                 {
-                    MenuItem m1 = new MenuItem("Lock", new System.EventHandler(this.LockApplication));
-                    this.AffxNotifyContextMenu.MenuItems.Add(m1);
+                    this.AffxNotifyContextMenu.MenuItems.Add(new MenuItem("Lock", new System.EventHandler(this.LockApplication)));
                 }
                 if ((Settings.PasswordProtectionIsActive)
                     && (CommonResource.ApplicationIsLocked))
                 {
-                    MenuItem m2 = new MenuItem("Unlock", new System.EventHandler(this.UnlockApplication));
-                    this.AffxNotifyContextMenu.MenuItems.Add(m2);
+                    this.AffxNotifyContextMenu.MenuItems.Add(new MenuItem("Unlock", new System.EventHandler(this.UnlockApplication)));
                 }
-                MenuItem magm = new MenuItem("Show", new System.EventHandler(this.niShowForm));
-                this.AffxNotifyContextMenu.MenuItems.Add(magm);
+                this.AffxNotifyContextMenu.MenuItems.Add(new MenuItem("Show", new System.EventHandler(this.niShowForm)));
             }
 
-            MenuItem m = new MenuItem("Options", new System.EventHandler(this.ShowOptionsForm));
-            this.AffxNotifyContextMenu.MenuItems.Add(m);
+            this.AffxNotifyContextMenu.MenuItems.Add(new MenuItem("Options", new System.EventHandler(this.ShowOptionsForm)));
             
-            MenuItem m6 = new MenuItem("Exit", new System.EventHandler(this.niExitApplication));
-            this.AffxNotifyContextMenu.MenuItems.Add(m6);
+            this.AffxNotifyContextMenu.MenuItems.Add(new MenuItem("Exit", new System.EventHandler(this.niExitApplication)));
         }
 
         private void LockApplication(object sender, EventArgs e)
