@@ -181,9 +181,9 @@ namespace ZalriRix
             foreach (DataRow network in networkList.Rows)
             {
                 string rncode = network["RNCODE"].ToString();
-                string affNetworkUrlString = network["NET_ID"].ToString();
+                string netID = network["NET_ID"].ToString();
                 string password = network["USERPASSWORD"].ToString();
-                AffCrypt affCrypt = new AffCrypt(affNetworkUrlString);
+                AffCrypt affCrypt = new AffCrypt(netID);
                 if (!affCrypt.Crypted(password))
                 {
                     long rncodeValue;
