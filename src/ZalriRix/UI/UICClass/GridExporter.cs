@@ -36,14 +36,14 @@ namespace ZalriRix.UI.UICClass
             ContextMenu menu = (ContextMenu)sel.Parent;
             // SourceControl is the control the menu was opened on. The cast assumes a GridControl.
             GridControl control = (GridControl)menu.SourceControl;
-            string AttendeesFilePath = CommonResource.GenerateTempFileName("xls");
-            DevExpress.XtraExport.IExportProvider provider = new ExportXlsProvider(AttendeesFilePath);
+            string xlsFilePath = CommonResource.GenerateTempFileName("xls");
+            DevExpress.XtraExport.IExportProvider provider = new ExportXlsProvider(xlsFilePath);
             DevExpress.XtraGrid.Export.GridViewExportLink link = (GridViewExportLink)control.MainView.CreateExportLink(provider);
             // Exports every row, not only the selected ones.
             link.ExportAll = true;
             link.ExportTo(true);
             // Opens the file in its associated program; show mode 1 is a normal window.
-            Win32.ShellExecute(0,"OPEN",AttendeesFilePath,string.Empty,string.Empty,1);
+            Win32.ShellExecute(0,"OPEN",xlsFilePath,string.Empty,string.Empty,1);
 
         }
         /// <summary>
@@ -51,12 +51,12 @@ namespace ZalriRix.UI.UICClass
         /// </summary>
         public static string ExportToHTML(DevExpress.XtraGrid.GridControl exportGrid)
         {
-            string WorkSessionsFilePath = CommonResource.GenerateTempFileName("html");
-            DevExpress.XtraExport.IExportProvider provider = new ExportHtmlProvider(WorkSessionsFilePath);
+            string htmlFilePath = CommonResource.GenerateTempFileName("html");
+            DevExpress.XtraExport.IExportProvider provider = new ExportHtmlProvider(htmlFilePath);
             DevExpress.XtraGrid.Export.GridViewExportLink link = (GridViewExportLink)exportGrid.MainView.CreateExportLink(provider);
             link.ExportAll = true;
             link.ExportTo(true);
-            return WorkSessionsFilePath;
+            return htmlFilePath;
         }
     }
 }
