@@ -1144,36 +1144,36 @@ namespace ZalriRix.UI
 			////////////////// Income Overview //////////////////////
 			UICClass.ComponentOperations.setGridListBoxStyle(gvIncomeOverview);
 			string htmlFilePath=UICClass.GridExporter.ExportToHTML(gcIncomeOverview);
-			string TestData=Common.CommonResource.ReadFile(htmlFilePath);
+			string incomeOverviewHTML=Common.CommonResource.ReadFile(htmlFilePath);
 			startIndex=0;
 			// The first export keeps everything from the start of its file up to its closing body
 			// tag, including the head and opening body tag. The combined text therefore carries a
 			// single document header. If "</body>" is absent, IndexOf returns -1 and Substring
 			// throws ArgumentOutOfRangeException.
-			endIndex=TestData.IndexOf("</body>");
-			TestData=TestData.Substring(startIndex,endIndex-startIndex);
+			endIndex=incomeOverviewHTML.IndexOf("</body>");
+			incomeOverviewHTML=incomeOverviewHTML.Substring(startIndex,endIndex-startIndex);
 			
 			/////////////// Top Merchants /////////////////////////
 			UICClass.ComponentOperations.setGridListBoxStyle(gvTopMerchants);
 			string htmlFilePath2=UICClass.GridExporter.ExportToHTML(gcTopMerchants);
-			string TestData2=Common.CommonResource.ReadFile(htmlFilePath2);
+			string topMerchantsHTML=Common.CommonResource.ReadFile(htmlFilePath2);
 			// The middle export contributes only the text between its opening and closing body
 			// tags.
-			startIndex = TestData2.IndexOf("<body>")+"<body>".Length;
-			endIndex=TestData2.IndexOf("</body>");
-			TestData2=TestData2.Substring(startIndex,endIndex-startIndex);
+			startIndex = topMerchantsHTML.IndexOf("<body>")+"<body>".Length;
+			endIndex=topMerchantsHTML.IndexOf("</body>");
+			topMerchantsHTML=topMerchantsHTML.Substring(startIndex,endIndex-startIndex);
 			
 
 			////////////// Poor Merchants //////////////////////////
 			UICClass.ComponentOperations.setGridListBoxStyle(gvPoorMerchants);
 			string htmlFilePath3=UICClass.GridExporter.ExportToHTML(gcPoorMerchants);
-			string TestData3=Common.CommonResource.ReadFile(htmlFilePath3);
-			startIndex = TestData3.IndexOf("<body>")+"<body>".Length;
+			string poorMerchantsHTML=Common.CommonResource.ReadFile(htmlFilePath3);
+			startIndex = poorMerchantsHTML.IndexOf("<body>")+"<body>".Length;
 			// The last export runs from after its opening body tag through "</html>", so it
 			// supplies the closing tags for the whole combined text. Tag matching in all three
 			// cuts is case-sensitive.
-			endIndex = TestData3.IndexOf("</html>")+"</html>".Length;
-			TestData3=TestData3.Substring(startIndex,endIndex-startIndex);
+			endIndex = poorMerchantsHTML.IndexOf("</html>")+"</html>".Length;
+			poorMerchantsHTML=poorMerchantsHTML.Substring(startIndex,endIndex-startIndex);
 
 			htmlExport = "<font size=+2 color=#cc0000>Revenue Overview Report of "+ revenueDate.ToShortDateString()+ "</font>";
 			// DateTime.Now is formatted with the current culture, as is the short date in the
@@ -1181,11 +1181,11 @@ namespace ZalriRix.UI
 			htmlExport = htmlExport + "<br>This report shows data collected up to <b>"+DateTime.Now.ToString()+"</b>";
 			htmlExport = htmlExport +"<br>The commision and click amounts may be changed by network in following hours/days.";
 			htmlExport = htmlExport + "<br><br><font size=+1 color=#cc0000><b>Revenue Overview</b></font>";
-			htmlExport=htmlExport+TestData;
+			htmlExport=htmlExport+incomeOverviewHTML;
 			htmlExport = htmlExport + "<br><font size=+1 color=#cc0000><b>Top Merchants</b></font>";
-			htmlExport=htmlExport+TestData2;
+			htmlExport=htmlExport+topMerchantsHTML;
 			htmlExport = htmlExport + "<br><font size=+1 color=#cc0000><b>Poor Merchants</b></font>";
-			htmlExport=htmlExport+TestData3;
+			htmlExport=htmlExport+poorMerchantsHTML;
 
 			// This removes every literal width="75" attribute from the combined HTML, wherever it
 			// occurs.
