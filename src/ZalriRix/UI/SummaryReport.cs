@@ -942,16 +942,16 @@ namespace ZalriRix.UI
 
 		private void RefreshPoorMerchants(DateTime aDate)
 		{
-			DataTable dtNetworkTotals=networkCommision.poorMerchants(aDate,aDate,string.Empty);
+			DataTable poorMerchantsTotals=networkCommision.poorMerchants(aDate,aDate,string.Empty);
 			// This is the same ten-row trim as in RefreshTopMerchants, applied to the order
 			// poorMerchants returned.
-			for(int i=dtNetworkTotals.Rows.Count-1;i>=10;i--)
+			for(int i=poorMerchantsTotals.Rows.Count-1;i>=10;i--)
 			{
-				dtNetworkTotals.Rows[i].Delete();
+				poorMerchantsTotals.Rows[i].Delete();
 			}
-			dtNetworkTotals.AcceptChanges();
+			poorMerchantsTotals.AcceptChanges();
 			
-			gcPoorMerchants.DataSource = dtNetworkTotals;
+			gcPoorMerchants.DataSource = poorMerchantsTotals;
 		}
 
 		/// <summary>
