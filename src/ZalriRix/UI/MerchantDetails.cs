@@ -49,8 +49,8 @@ namespace ZalriRix.UI
 		public void ShowMerchantDetails(int RNCode, string merchant, DateTime aDate1, DateTime aDate2)
 		{
 			// Both date editors fire this refresh on change, so refresh stays off while the dates
-			// are set; this avoids queries over a half-updated range, and the single load runs at
-			// 57.
+			// are set; this avoids queries over a half-updated range, and the single load runs after
+			// them.
 			RefreshIsEnabled = false;
 			_RNCode = RNCode;
 			_merchant = merchant;
