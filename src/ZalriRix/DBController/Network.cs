@@ -127,22 +127,19 @@ namespace ZalriRix.DBController
 			System.Data.DataTable dt = ResourcePool.RepositoryDataSet.Tables["NETWORK"];
 			// Only the first match is used; throws IndexOutOfRangeException when netID is not in
 			// the repository.
-			DataRow dr = dt.Select("NET_ID=" + CommonResource.quotedStr(netID))[0];
-			return dr;
+			return dt.Select("NET_ID=" + CommonResource.quotedStr(netID))[0];
 		}//end function getRepositoryNetworkInfo
 
 		public System.Data.DataRow[] getRepositoryLoginParamList(string netID)
 		{
 			System.Data.DataTable dt = ResourcePool.RepositoryDataSet.Tables["INPUTPARAM"];
-			DataRow[] dr = dt.Select("NET_ID=" + CommonResource.quotedStr(netID));
-			return dr;
+			return dt.Select("NET_ID=" + CommonResource.quotedStr(netID));
 		}//end function getRepositoryLoginParamList
 
 		public System.Data.DataRow[] getRepositoryReportParamList(string netID, int ReportNo)
 		{
 			System.Data.DataTable dt = ResourcePool.RepositoryDataSet.Tables["REPORTPARAM"];
-			DataRow[] dr = dt.Select("NET_ID=" + CommonResource.quotedStr(netID) + " AND REPORTNO=" + ReportNo.ToString());
-			return dr;
+			return dt.Select("NET_ID=" + CommonResource.quotedStr(netID) + " AND REPORTNO=" + ReportNo.ToString());
 		}//end function getRepositoryReportParamList
 
 
@@ -151,8 +148,7 @@ namespace ZalriRix.DBController
             System.Data.DataTable dt = ResourcePool.RepositoryDataSet.Tables["REPORTTABLEDEFINITION"];
             // Only the first match is used; throws IndexOutOfRangeException when there is no
             // definition for this network and report number.
-            System.Data.DataRow dr = dt.Select("NET_ID=" + CommonResource.quotedStr(netID) + " AND REPORTNO=" + ReportNo.ToString())[0];
-            return dr;
+            return dt.Select("NET_ID=" + CommonResource.quotedStr(netID) + " AND REPORTNO=" + ReportNo.ToString())[0];
         }//end function getRepositoryReportDefinitionList
 		
 
